@@ -1,0 +1,17 @@
+<%@ Page Language="C#" Inherits="Welririx.CDR.Project.ProjFeeReverseGrid" HeaderTitle="Reverse Payment" %>
+<wx:GroupBox id="GroupBox1" runat="server" Text="Application">
+	<wx:EditBox id="ebApNumber" runat="server" Label="Application Number" Bind="ProjectApplication.ApplicationNumber" ReadOnly="true" />
+	<wx:EditBox id="ebApplicationType" runat="server" Label="Application Type" Bind="ProjectApplication.ApplicationType.ApplicationType" ReadOnly="true" />
+	<wx:EditBox id="ebApplTypeDesc" runat="server" Label="Description" Bind="ProjectApplication.ApplicationType.Description" ReadOnly="true" />
+</wx:GroupBox>
+<wx:Grid id="gFeeReverseGrid" runat="server" KeyColumn="PaymentKey">
+	<wx:GridColumn id="gcPaymentKey" runat="server" Header="Payment" Bind="FeePayment.PaymentKey" InternalColumnID="PaymentKey" />
+	<wx:GridColumn id="gcPaymentMethod" runat="server" Header="Method" Bind="PaymentMethod" />
+	<wx:GridColumn id="gcPaymentDate" runat="server" Header="Date" Bind="PaymentDate" />
+	<wx:GridColumn id="gcPaymentAmount" runat="server" Header="Amount" Bind="PaymentAmount" />
+	<wx:GridColumn id="gcAmountConfirmed" runat="server" Header="Confirmed" Bind="AmountConfirmed" />
+</wx:Grid>
+<wx:NavigationBar id="nbProjFeeReverseGrid" runat="server">
+	<wx:Button id="btnReverseGridNext" runat="server" Text="Next" Event="OnFeeReverseGridNext" />
+	<wx:Button id="btnReverseGridClose" runat="server" Text="Close" Event="OnFeeReverseClose" />
+</wx:NavigationBar>
