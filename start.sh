@@ -9,9 +9,13 @@ RUN=$ROOT/run
 PORT=${1:-${PORT:-8080}}
 
 stop() {
-	[ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
-	[ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
-	rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid"
+	for f in "$RUN/nginx.pid" "$RUN/fastcgi.pid"; do
+		[ -f "$f" ] || continue
+		pid=$(cat "$f")
+		kill "$pid" 2>/dev/null || true
+		for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+		rm -f "$f"
+	done
 }
 if [ "$1" = "stop" ]; then stop; exit 0; fi
 stop

@@ -206,7 +206,7 @@ namespace Welririx.UI.Web.Controls
 				{
 					GridState s = grid.State;
 					s.SelectedRows.Clear();
-					foreach (string i in (Request.Form.GetValues(c.ClientID + "$row") ?? new string[0])) s.SelectRow(int.Parse(i));
+					foreach (string i in (Request.Form.GetValues(c.ClientID + "$row") ?? new string[0])) { int row; if (int.TryParse(i, out row)) s.SelectRow(row); }
 					values[c.ClientID] = s;
 				}
 			}
@@ -279,7 +279,7 @@ namespace Welririx.UI.Web.Controls
 			foreach (string m in Messages) w.Write("<p class=\"msg\">" + HttpUtility.HtmlEncode(m).Replace("\n", "<br/>") + "</p>");
 			w.Write("<form method=\"post\" action=\"" + HttpUtility.HtmlAttributeEncode(Request.RawUrl) + "\"><input type=\"hidden\" name=\"__evt\" value=\"\"/>");
 			RenderChildren(w);
-			w.Write("</form><p><a href=\"" + ResolveUrl("~/Start.axd") + "\">Start</a></p></body></html>");
+			w.Write("</form><p><a href=\"" + VirtualPathUtility.ToAbsolute("~/Start.axd") + "\">Start</a></p></body></html>");
 		}
 		#endregion
 	}
