@@ -147,6 +147,7 @@ namespace Welririx.UI.Web
 		public void Attach(Page page, Hashtable controlValues, string sourceId)
 		{
 			Page = page;
+			page.AttachStack(this);
 			ControlValues = controlValues ?? new Hashtable();
 			foreach (ChildVisualApplet a in Applets)
 			{

@@ -143,8 +143,8 @@ namespace Welririx.Core
 		/// <summary>The user named in appSettings (StandInUser), with the paths of StandInUserRights, ';' between.</summary>
 		public static User FromSettings()
 		{
-			string rights = ConfigurationManager.AppSettings["StandInUserRights"] ?? "";
-			return new User(ConfigurationManager.AppSettings["StandInUser"] ?? "",
+			string rights = ServerApplication.AppSetting("StandInUserRights") ?? "";
+			return new User(ServerApplication.AppSetting("StandInUser") ?? "",
 				rights.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
 		}
 
@@ -212,6 +212,27 @@ namespace Welririx.Core
 
 		public static ConfigContext ConfigContext { get { return s_Config; } }
 		public static Strings Strings { get { return s_Strings; } }
+
+		private static Configuration s_ProgramConfig;
+
+		/// <summary>
+		/// An appSettings value: of Web.config when hosted, else of the program's .config file, as
+		/// System.Web's configuration takes ConfigurationManager over once a page exists.
+		/// </summary>
+		public static string AppSetting(string name)
+		{
+			if (System.Web.Hosting.HostingEnvironment.IsHosted)
+			{
+				return ConfigurationManager.AppSettings[name];
+			}
+			if (s_ProgramConfig == null)
+			{
+				var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+				s_ProgramConfig = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+			}
+			KeyValueConfigurationElement e = s_ProgramConfig.AppSettings.Settings[name];
+			return e == null ? null : e.Value;
+		}
 
 		public static DateTime GetDateNow()
 		{
@@ -321,7 +342,7 @@ namespace Welririx.Core.AccessControl
 
 		public Result Load()
 		{
-			m_Hash = ConfigurationManager.AppSettings["PasswordSha256." + UserName];
+			m_Hash = ServerApplication.AppSetting("PasswordSha256." + UserName);
 			return m_Hash == null ? Result.NoDataFound : Result.Success;
 		}
 

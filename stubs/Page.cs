@@ -33,6 +33,11 @@ namespace Welririx.UI.Web.Controls
 		internal Hashtable ValidationMessages { get; private set; }
 		internal List<string> InvalidControls { get; private set; }
 
+		internal void AttachStack(AppletStack stack)
+		{
+			m_Stack = stack;
+		}
+
 		/// <summary>Queues a command for the next page that the applets render.</summary>
 		public Result AddCommand(Command command)
 		{

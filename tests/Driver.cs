@@ -20,12 +20,15 @@ namespace Welririx.CDR.Project.Tests
 	internal class Driver
 	{
 		public readonly AppletStack Stack;
+		/// <summary>The page of each request; a test gives it the controls that an applet looks up.</summary>
+		public Func<Page> NewPage = () => new Page();
 
-		public Driver(string applet, int key, IUser user = null)
+		public Driver(string applet, int key, IUser user = null, Func<Page> newPage = null)
 		{
 			CDRData.Reload();
+			NewPage = newPage ?? NewPage;
 			Stack = new AppletStack(user ?? User.FromSettings());
-			Stack.Attach(new Page(), new Hashtable(), null);
+			Stack.Attach(NewPage(), new Hashtable(), null);
 			Result r = Stack.Open("Welririx.CDR.Project." + applet, key);
 			Assert.True(r.IsSuccess, r.Message);
 			Load();
@@ -38,12 +41,23 @@ namespace Welririx.CDR.Project.Tests
 		/// <summary>A first request of the top applet's page.</summary>
 		public Result Load()
 		{
-			Stack.Attach(new Page(), new Hashtable(), null);
+			Stack.Attach(NewPage(), new Hashtable(), null);
 			return Stack.Load();
 		}
 
-		/// <summary>Posts control values (ID, value, ID, value...) to the handler; then a first load when the applet moved to another page.</summary>
+		/// <summary>Writes a posted value of a bound control into the components.</summary>
+		public void Bind(string bind, object value)
+		{
+			Top.SetBound(bind, value);
+		}
+
 		public Result Post(string handler, params object[] values)
+		{
+			return PostFrom(null, handler, values);
+		}
+
+		/// <summary>Posts control values (ID, value, ID, value...) to the handler raised by the source control; then a first load when the applet moved to another page.</summary>
+		public Result PostFrom(string source, string handler, params object[] values)
 		{
 			var posted = new Hashtable();
 			for (int i = 0; i < values.Length; i += 2)
@@ -52,8 +66,8 @@ namespace Welririx.CDR.Project.Tests
 			}
 			ChildVisualApplet before = Top;
 			string url = before.CurrentUrl;
-			Stack.Attach(new Page(), posted, null);
-			Result r = Stack.Post(null, handler);
+			Stack.Attach(NewPage(), posted, null);
+			Result r = Stack.Post(source, handler);
 			if (Top != null && (Top != before || Top.CurrentUrl != url))
 			{
 				Load();
@@ -77,6 +91,37 @@ namespace Welririx.CDR.Project.Tests
 			app.ProjectApplicationKey = key;
 			Assert.True(app.LoadByKey().IsSuccess);
 			return app;
+		}
+
+		public static IFee Fee(int key)
+		{
+			var fee = (IFee)ServerApplication.NewComponent("Welririx.CDR.Fee", null, User.FromSettings());
+			fee.ApplicationFeeKey = key;
+			Assert.True(fee.LoadByKey().IsSuccess);
+			return fee;
+		}
+
+		public static IFeePayment Payment(int key)
+		{
+			var payment = (IFeePayment)ServerApplication.NewComponent("Welririx.CDR.FeePayment", null, User.FromSettings());
+			payment.PaymentKey = key;
+			Assert.True(payment.LoadByKey().IsSuccess);
+			return payment;
+		}
+
+		/// <summary>A user granted the CDR project paths but the one right named.</summary>
+		public static IUser UserWithout(string right)
+		{
+			string type = "CDR/Project/Application Types/COMM/Application/View Application/View Fees/";
+			string status = "CDR/Project/Status Codes/Application/View Application/View Fees/";
+			string[] rights = { "Waive Fees", "Hide Fees" };
+			return new User("clerk", rights.Where(r => r != right).SelectMany(r => new[] { type + r, status + r }));
+		}
+
+		/// <summary>The value that the applet set on a control for the page to show.</summary>
+		public object Shows(string controlId)
+		{
+			return Stack.PendingValues.Where(v => v.Key == controlId).Select(v => v.Value).LastOrDefault();
 		}
 
 		/// <summary>A grid's state over the table, columns given as bind=data column, with the rows whose key column holds the keys selected.</summary>

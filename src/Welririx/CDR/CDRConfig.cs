@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using Welririx.CDR;
 
 namespace Welririx.Core.ConfigurationNew.Derived.CDR
@@ -32,7 +31,7 @@ namespace Welririx.Core.ConfigurationNew.Derived.CDR
 
 		private static bool ReadSetting(string name)
 		{
-			string value = ConfigurationManager.AppSettings[name];
+			string value = ServerApplication.AppSetting(name);
 			bool setting;
 			return value == null || !bool.TryParse(value.Trim(), out setting) || setting;
 		}

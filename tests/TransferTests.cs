@@ -1,0 +1,58 @@
+using Welririx.Core;
+using Welririx.Core.Data.Paging;
+using Xunit;
+
+namespace Welririx.CDR.Project.Tests
+{
+	public class TransferTests
+	{
+		[Fact]
+		public void TransfersToTheApplicationTyped()
+		{
+			var d = new Driver("ProjFeeTransferOverpaymentApplet", 1001);
+			Assert.Equal(150m, d.Top.GetBound("FeeTransaction.Amount"));
+			d.Bind("TransTo.ApplicationNumber", "P-1002");
+			d.Bind("FeeTransaction.Amount", 20m);
+
+			Result r = d.Post("OnFeeTransferOverpayment");
+
+			Assert.True(r.IsSuccess, r.Message);
+			Assert.Null(d.Top);
+			Assert.Equal(130m, Driver.App(1001).Application.TotalOverpayments);
+			Assert.Equal(20m, Driver.App(1002).Application.TotalOverpayments);
+		}
+
+		/// <summary>The popup fills the target box with the chosen application's number.</summary>
+		[Fact]
+		public void TransfersToTheApplicationPicked()
+		{
+			var d = new Driver("ProjFeeTransferOverpaymentApplet", 1001);
+			d.PostFrom("ebTransferTo", "OnProjApplicationsPopup");
+			Assert.IsType<ProjApplicationsPopupApplet>(d.Top);
+			DataSetPager apps;
+			Driver.App(1001).GetProjectApplications(out apps);
+			d.Post("OnProjApplicationsOK", "gProjApplications", Driver.Grid(apps.Tables[0], "ApplicationNumber", new object[] { "P-1002" }, "ProjectApplication.ProjectApplicationKey=ProjectApplicationKey"));
+			Assert.Equal("P-1002", d.Shows("ebTransferTo"));
+			d.Bind("TransTo.ApplicationNumber", d.Shows("ebTransferTo"));
+
+			d.Post("OnFeeTransferOverpayment");
+
+			Assert.Equal(150m, Driver.App(1002).Application.TotalOverpayments);
+		}
+
+		[Fact]
+		public void RefusesAmountsOutOfRange()
+		{
+			var d = new Driver("ProjFeeTransferOverpaymentApplet", 1001);
+			d.Bind("TransTo.ApplicationNumber", "P-1002");
+			foreach (decimal amount in new[] { 150.01m, 0m })
+			{
+				d.Bind("FeeTransaction.Amount", amount);
+				d.Post("OnFeeTransferOverpayment");
+				Assert.Contains("Invalid transfer amount", d.Shown);
+			}
+			Assert.NotNull(d.Top);
+			Assert.Equal(150m, Driver.App(1001).Application.TotalOverpayments);
+		}
+	}
+}
