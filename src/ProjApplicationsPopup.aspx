@@ -6,6 +6,6 @@
 	<wx:GridColumn id="gcProjAppOverpayment" runat="server" Header="Overpayment" Bind="TotalOverpayments" />
 </wx:Grid>
 <wx:NavigationBar id="nbProjApplicationsPopup" runat="server">
-	<wx:Button id="btnProjApplicationsOK" runat="server" Text="OK" Event="OnProjApplicationsOK" />
-	<wx:Button id="btnProjApplicationsCancel" runat="server" Text="Cancel" Event="OnProjApplicationsCancel" />
+	<wx:Button id="btnProjApplicationsOK" runat="server" Text="OK" Event="OnPopupOK" />
+	<wx:Button id="btnProjApplicationsCancel" runat="server" Text="Cancel" Event="OnPopupCancel" />
 </wx:NavigationBar>

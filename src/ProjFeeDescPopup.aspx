@@ -6,6 +6,6 @@
 	<wx:GridColumn id="gcFeeDescription" runat="server" Header="Description" Bind="FeeType.FeeLibraryType.FeeDescription" InternalColumnID="FeeDescription" />
 </wx:Grid>
 <wx:NavigationBar id="nbFeeDescPopup" runat="server">
-	<wx:Button id="btnFeeDescOK" runat="server" Text="OK" Event="OnFeeDescOK" />
-	<wx:Button id="btnFeeDescCancel" runat="server" Text="Cancel" Event="OnFeeDescCancel" />
+	<wx:Button id="btnFeeDescOK" runat="server" Text="OK" Event="OnPopupOK" />
+	<wx:Button id="btnFeeDescCancel" runat="server" Text="Cancel" Event="OnPopupCancel" />
 </wx:NavigationBar>

@@ -111,7 +111,7 @@ namespace Welririx.CDR.Project.Tests
 			IFeeType filter = (IFeeType)ServerApplication.NewComponent("Welririx.CDR.Project.FeeType", null, d.Stack.User);
 			filter.FeeDescription = "Permit";
 			filter.GetFeeTypes(out types);
-			d.Post("OnFeeDescOK", "gFeeTypes", Driver.Grid(types.Tables[0], "APPROJFEETYPEKEY", new object[] { 31 }, "FeeType.FeeTypeKey=APPROJFEETYPEKEY", "FeeType.FeeLibraryType.FeeGroup=FeeGroup"));
+			d.Post("OnPopupOK", "gFeeTypes", Driver.Grid(types.Tables[0], "APPROJFEETYPEKEY", new object[] { 31 }, "FeeType.FeeTypeKey=APPROJFEETYPEKEY", "FeeType.FeeLibraryType.FeeGroup=FeeGroup"));
 			Assert.IsType<ProjFeeCreateApplet>(d.Top);
 			Assert.Equal(31, d.Top.GetBound("Fee.FeeType"));
 			Assert.Equal(50m, d.Top.GetBound("Fee.TotalAmount"));

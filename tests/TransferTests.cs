@@ -31,7 +31,7 @@ namespace Welririx.CDR.Project.Tests
 			Assert.IsType<ProjApplicationsPopupApplet>(d.Top);
 			DataSetPager apps;
 			Driver.App(1001).GetProjectApplications(out apps);
-			d.Post("OnProjApplicationsOK", "gProjApplications", Driver.Grid(apps.Tables[0], "ApplicationNumber", new object[] { "P-1002" }, "ProjectApplication.ProjectApplicationKey=ProjectApplicationKey"));
+			d.Post("OnPopupOK", "gProjApplications", Driver.Grid(apps.Tables[0], "ApplicationNumber", new object[] { "P-1002" }, "ProjectApplication.ProjectApplicationKey=ProjectApplicationKey"));
 			Assert.Equal("P-1002", d.Shows("ebTransferTo"));
 			d.Bind("TransTo.ApplicationNumber", d.Shows("ebTransferTo"));
 

@@ -1,19 +1,21 @@
 using System;
 using Welririx.Core;
 using Welririx.Core.Data.Paging;
-using Welririx.UI.Web;
-using Welririx.UI.Web.Controls;
 
 namespace Welririx.CDR.Project
 {
 	/// <summary>
-	/// Popup that lists the project applications and closes with the grid's state, whose selected
-	/// key is the chosen application number.
+	/// Popup that lists the project applications; its grid's selected key is the chosen
+	/// application number.
 	/// </summary>
-	public class ProjApplicationsPopupApplet : ChildVisualApplet
+	public class ProjApplicationsPopupApplet : GridPopupApplet
 	{
 		private const string m_Proj = "ProjectApplication";
-		private const string m_GridId = "gProjApplications";
+
+		protected override string GridId
+		{
+			get { return "gProjApplications"; }
+		}
 
 		protected override Result SetDefaultValues()
 		{
@@ -28,32 +30,9 @@ namespace Welririx.CDR.Project
 			return OpenModalWindow(PagePath + "/ProjApplicationsPopup.aspx", 600, 400, "Project Applications");
 		}
 
-		protected override Result InitialLoad()
+		protected override Result GetRows(out DataSetPager pager)
 		{
-			Result r = base.InitialLoad();
-			IProjectApplication proj = CompList.GetById<IProjectApplication>(m_Proj);
-			Grid grid = FindControl<Grid>(m_GridId);
-
-			if (r.IsSuccess && proj != null && grid != null)
-			{
-				DataSetPager pager;
-				r = proj.GetProjectApplications(out pager);
-				if (r.IsSuccess && pager.Tables.Count > 0)
-				{
-					grid.AddData(pager.Tables[0]);
-				}
-			}
-			return r;
-		}
-
-		public Result OnProjApplicationsOK()
-		{
-			return CloseView(true, GetControlValue(m_GridId));
-		}
-
-		public Result OnProjApplicationsCancel()
-		{
-			return CloseView(true);
+			return CompList.GetById<IProjectApplication>(m_Proj).GetProjectApplications(out pager);
 		}
 	}
 }
