@@ -163,12 +163,6 @@ namespace Welririx.UI.Web.Controls
 			if (!string.IsNullOrEmpty(msg)) w.Write(" <span class=\"err\">" + HttpUtility.HtmlEncode(msg) + "</span>");
 			w.Write("</div>");
 		}
-
-		internal static string Format(object value)
-		{
-			if (value is decimal) return ((decimal)value).ToString(CultureInfo.InvariantCulture);
-			return Welririx.Core.Converter.CastToString(value);
-		}
 	}
 
 	public class EditBox : InputControl
@@ -183,7 +177,7 @@ namespace Welririx.UI.Web.Controls
 		public override object Value
 		{
 			get { return Text; }
-			set { Text = Format(value); }
+			set { Text = Welririx.Core.Converter.CastToString(value); }
 		}
 
 		public override bool ReadPosted(HttpRequest request, out object value)
@@ -272,7 +266,7 @@ namespace Welririx.UI.Web.Controls
 		public override object Value
 		{
 			get { return SelectedValue; }
-			set { SelectedValue = Format(value); }
+			set { SelectedValue = Welririx.Core.Converter.CastToString(value); }
 		}
 
 		public override bool ReadPosted(HttpRequest request, out object value)
@@ -558,7 +552,7 @@ namespace Welririx.UI.Web.Controls
 			{
 				bool sel = s.SelectedRows.Any(r => r.Index == i);
 				w.Write("<tr><td><input type=\"" + (Multiple ? "checkbox" : "radio") + "\" name=\"" + ClientID + "$row\" value=\"" + i + "\"" + (sel ? " checked" : "") + change + "/></td>");
-				foreach (GridColumn c in cols) w.Write("<td>" + HttpUtility.HtmlEncode(InputControl.Format(s.CellValue(i, c))) + "</td>");
+				foreach (GridColumn c in cols) w.Write("<td>" + HttpUtility.HtmlEncode(Welririx.Core.Converter.CastToString(s.CellValue(i, c))) + "</td>");
 				w.Write("</tr>");
 			}
 			w.Write("</table><input type=\"hidden\" name=\"" + ClientID + "$present\" value=\"1\"/>");

@@ -189,10 +189,16 @@ namespace Welririx.Core
 	public class Strings
 	{
 		public const string DefaultResourceFile = "Welririx.CDR";
+		private static readonly Hashtable s_Managers = Hashtable.Synchronized(new Hashtable());
 
 		public static bool LoadStringFromResourceFile(ref string value, string name, string resourceFile)
 		{
-			var rm = new ResourceManager(resourceFile, typeof(Strings).Assembly);
+			var rm = (ResourceManager)s_Managers[resourceFile];
+			if (rm == null)
+			{
+				rm = new ResourceManager(resourceFile, typeof(Strings).Assembly);
+				s_Managers[resourceFile] = rm;
+			}
 			value = rm.GetString(name) ?? "";
 			return value.Length > 0;
 		}

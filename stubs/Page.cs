@@ -19,7 +19,6 @@ namespace Welririx.UI.Web.Controls
 		private ChildVisualApplet m_Applet;
 		private string m_Redirect;
 		private string m_File;
-		private readonly List<Command> m_Commands = new List<Command>();
 
 		public Page()
 		{
@@ -41,8 +40,11 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>Queues a command for the next page that the applets render.</summary>
 		public Result AddCommand(Command command)
 		{
-			if (m_Stack != null) m_Stack.PendingCommands.Add(command);
-			else m_Commands.Add(command);
+			if (m_Stack == null)
+			{
+				return Result.Failure(8, "No applet is open on this page");
+			}
+			m_Stack.PendingCommands.Add(command);
 			return Result.Success;
 		}
 
@@ -82,7 +84,7 @@ namespace Welririx.UI.Web.Controls
 				var label = c as Label;
 				var grid = c as Grid;
 				if (input != null && !string.IsNullOrEmpty(input.Bind)) input.Value = applet.GetBound(input.Bind);
-				if (label != null && !string.IsNullOrEmpty(label.Bind)) label.Text = InputControl.Format(applet.GetBound(label.Bind));
+				if (label != null && !string.IsNullOrEmpty(label.Bind)) label.Text = Converter.CastToString(applet.GetBound(label.Bind));
 				if (grids && grid != null && !string.IsNullOrEmpty(grid.Bind))
 				{
 					var table = applet.GetBound(grid.Bind) as System.Data.DataTable;
@@ -245,32 +247,23 @@ namespace Welririx.UI.Web.Controls
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			if (m_Redirect != null || m_Stack == null)
-			{
-				Apply(m_Commands);
-				return;
-			}
+			if (m_Redirect != null || m_Stack == null) return;
 			FillBoundControls(m_Applet, false);
 			foreach (KeyValuePair<string, object> v in m_Stack.PendingValues.ToList())
 			{
 				Control c = FindAny(v.Key);
 				if (c == null) continue;
 				if (c is IInput) ((IInput)c).Value = v.Value;
-				if (c is Label) ((Label)c).Text = InputControl.Format(v.Value);
+				if (c is Label) ((Label)c).Text = Converter.CastToString(v.Value);
 				m_Stack.PendingValues.Remove(v);
 			}
-			Apply(m_Stack.PendingCommands);
+			foreach (Command c in m_Stack.PendingCommands) c.Apply(this);
+			m_Stack.PendingCommands.Clear();
 			Messages.AddRange(m_Stack.Messages);
 			m_Stack.Messages.Clear();
 			foreach (DictionaryEntry v in m_Stack.ValidationMessages) ValidationMessages[v.Key] = v.Value;
 			m_Stack.ValidationMessages.Clear();
 			SaveState();
-		}
-
-		private void Apply(List<Command> commands)
-		{
-			foreach (Command c in commands) c.Apply(this);
-			commands.Clear();
 		}
 
 		protected override void Render(HtmlTextWriter w)
