@@ -102,6 +102,7 @@ namespace Welririx.UI.Web.Controls
 			public HashSet<string> Disabled = new HashSet<string>();
 			public Dictionary<string, List<string>> Items = new Dictionary<string, List<string>>();
 			public Dictionary<string, GridState> Grids = new Dictionary<string, GridState>();
+			public Dictionary<string, object> Unposted = new Dictionary<string, object>();
 		}
 
 		private void SaveState()
@@ -114,6 +115,7 @@ namespace Welririx.UI.Web.Controls
 				if ((c is IInput && !((IInput)c).Enabled) || (c is Button && !((Button)c).Enabled)) s.Disabled.Add(c.ClientID);
 				if (c is DropDownBox) s.Items[c.ClientID] = ((DropDownBox)c).Items.Select(i => i.Value).ToList();
 				if (c is Grid) s.Grids[c.ClientID] = ((Grid)c).State;
+				if (c is InputControl && (((InputControl)c).ReadOnly || !((InputControl)c).Enabled)) s.Unposted[c.ClientID] = ((InputControl)c).Value;
 			}
 			m_Applet.PageStates[m_File] = s;
 		}
@@ -139,6 +141,8 @@ namespace Welririx.UI.Web.Controls
 				}
 				GridState g;
 				if (c is Grid && s.Grids.TryGetValue(c.ClientID, out g)) ((Grid)c).State = g;
+				object text;
+				if (c is InputControl && s.Unposted.TryGetValue(c.ClientID, out text)) ((InputControl)c).Value = text;
 			}
 		}
 		#endregion

@@ -487,10 +487,10 @@ namespace Welririx.CDR
 		public decimal PaymentAmount { get; private set; }
 		public decimal AmountConfirmed { get; set; }
 		public string CheckNumber { get; set; }
+		public string CheckID { get; set; }
 		public string CheckBank { get; set; }
 		public string CheckName { get; set; }
 		public string CardType { get; set; }
-		public string CardNumber { get; set; }
 		public string Comments { get; set; }
 		public IContact Contact { get { return m_Contact; } }
 
@@ -511,10 +511,10 @@ namespace Welririx.CDR
 				PaymentAmount = (decimal)row["PaymentAmount"];
 				AmountConfirmed = (decimal)row["AmountConfirmed"];
 				CheckNumber = (string)row["CheckNumber"];
+				CheckID = (string)row["CheckID"];
 				CheckBank = (string)row["CheckBank"];
 				CheckName = (string)row["CheckName"];
 				CardType = (string)row["CardType"];
-				CardNumber = (string)row["CardNumber"];
 				Comments = (string)row["Comments"];
 				m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
 			}
@@ -531,10 +531,10 @@ namespace Welririx.CDR
 			PaymentAmount = 0;
 			AmountConfirmed = 0;
 			CheckNumber = "";
+			CheckID = "";
 			CheckBank = "";
 			CheckName = "";
 			CardType = "";
-			CardNumber = "";
 			Comments = "";
 			m_Contact = new Contact { CurrentUser = CurrentUser };
 		}
