@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Web;
 using System.Web.SessionState;
 using Welririx.Core;
 using Welririx.Core.Business;
@@ -31,7 +30,6 @@ namespace Welririx.UI.Web
 {
 	public enum PageValidationMode
 	{
-		Normal,
 		RequiredSecurity
 	}
 
@@ -40,12 +38,10 @@ namespace Welririx.UI.Web
 		public BusObjPageItem(string page, string typeName, string componentId)
 		{
 			PageName = page;
-			TypeName = typeName;
 			ComponentId = componentId;
 		}
 
 		public string PageName { get; private set; }
-		public string TypeName { get; private set; }
 		public string ComponentId { get; private set; }
 	}
 
@@ -144,7 +140,7 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>Attaches the applets to the page of this request and to its posted values.</summary>
-		public void Attach(Page page, Hashtable controlValues, string sourceId)
+		public void Attach(Page page, Hashtable controlValues)
 		{
 			Page = page;
 			page.AttachStack(this);
@@ -152,7 +148,6 @@ namespace Welririx.UI.Web
 			foreach (ChildVisualApplet a in Applets)
 			{
 				a.VContext.ControlValues = ControlValues;
-				a.VContext.SourceID = sourceId;
 			}
 		}
 
@@ -169,7 +164,7 @@ namespace Welririx.UI.Web
 			{
 				return Result.Failure(3, "No applet named " + typeName);
 			}
-			var applet = (ChildVisualApplet)Activator.CreateInstance(t);
+			ChildVisualApplet applet = (ChildVisualApplet)Activator.CreateInstance(t);
 			applet.Stack = this;
 			applet.Callback = callback;
 			applet.VContext = new Context(this) { ControlValues = ControlValues ?? new Hashtable(), InstanceId = t.Name + "_" + (++m_Next) };
@@ -334,15 +329,13 @@ namespace Welririx.UI.Web
 			}
 			PropertyInfo target = path.Length == 0 ? null : BindProperty(o, path[path.Length - 1]);
 			if (target == null || target.GetSetMethod() == null || value == null) return;
-			Type t = target.PropertyType;
-			target.SetValue(o, t.IsEnum ? Enum.Parse(t, value.ToString()) : Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture), null);
+			target.SetValue(o, Convert.ChangeType(value, target.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
 		}
 		#endregion
 
 		#region Overridables
 		protected virtual Result SetDefaultValues()
 		{
-			PageValidationMode = PageValidationMode.Normal;
 			return Result.Success;
 		}
 
@@ -598,10 +591,10 @@ namespace Welririx.UI.Web
 
 		public override Result InitView(object objKey)
 		{
-			var args = (object[])objKey;
+			object[] args = (object[])objKey;
 			string keyBind = (string)args[1];
 			m_KeyColumn = keyBind.Substring(keyBind.LastIndexOf('.') + 1);
-			var comp = ServerApplication.NewComponent((string)args[0], null, CurrentUser) as ISearchable;
+			ISearchable comp = ServerApplication.NewComponent((string)args[0], null, CurrentUser) as ISearchable;
 			if (comp == null)
 			{
 				return Result.Failure(7, "Nothing to search in " + args[0]);

@@ -52,7 +52,7 @@ namespace Welririx.UI.Web.Controls
 
 		internal override void Apply(Page page)
 		{
-			var dd = page.FindAny(m_Id) as DropDownBox;
+			DropDownBox dd = page.FindAny(m_Id) as DropDownBox;
 			if (dd != null)
 			{
 				foreach (DropDownItem item in dd.Items.Where(i => i.Text == m_Text).ToList())
@@ -105,7 +105,7 @@ namespace Welririx.UI.Web.Controls
 
 		internal override void Apply(Page page)
 		{
-			var b = page.FindAny(m_Id) as Button;
+			Button b = page.FindAny(m_Id) as Button;
 			if (b != null) b.Enabled = !m_Disabled;
 		}
 	}
@@ -114,8 +114,6 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>A control whose value is posted, bound and set.</summary>
 	public interface IInput
 	{
-		string ID { get; }
-		string ClientID { get; }
 		string Bind { get; }
 		string Event { get; }
 		bool Enabled { get; set; }
@@ -167,7 +165,7 @@ namespace Welririx.UI.Web.Controls
 
 	public class EditBox : InputControl
 	{
-		/// <summary>String, Decimal, Integer or Date: the type of its posted value.</summary>
+		/// <summary>String or Decimal: the type of its posted value.</summary>
 		public string DataType { get; set; }
 		/// <summary>A search button beside the box raises this handler with SourceID the box's ID.</summary>
 		public string PopupEvent { get; set; }
@@ -187,24 +185,10 @@ namespace Welririx.UI.Web.Controls
 			if (DataType == null || DataType == "String") return true;
 			value = null;
 			if (s.Length == 0) return true;
-			switch (DataType)
-			{
-				case "Decimal":
-					decimal d;
-					if (!decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out d)) return false;
-					value = d;
-					return true;
-				case "Integer":
-					int i;
-					if (!int.TryParse(s, out i)) return false;
-					value = i;
-					return true;
-				default:
-					DateTime t;
-					if (!DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out t)) return false;
-					value = t;
-					return true;
-			}
+			decimal d;
+			if (!decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out d)) return false;
+			value = d;
+			return true;
 		}
 
 		protected override void Render(HtmlTextWriter w)
@@ -472,18 +456,11 @@ namespace Welririx.UI.Web.Controls
 			AddData(table, false);
 		}
 
-		/// <summary>Shows the rows of the table, after the current ones when append is true.</summary>
+		/// <summary>Shows the rows of the table instead of the current ones.</summary>
 		public void AddData(DataTable table, bool append)
 		{
-			if (append)
-			{
-				Data.Merge(table);
-			}
-			else
-			{
-				Data = table.Copy();
-				SelectedRows.Clear();
-			}
+			Data = table.Copy();
+			SelectedRows.Clear();
 		}
 
 		public object CellValue(int row, GridColumn column)
@@ -495,7 +472,7 @@ namespace Welririx.UI.Web.Controls
 		public void SelectRow(int index)
 		{
 			if (index < 0 || index >= Data.Rows.Count || SelectedRows.Any(r => r.Index == index)) return;
-			var row = new GridRow { Index = index };
+			GridRow row = new GridRow { Index = index };
 			foreach (GridColumn c in Columns)
 			{
 				row.Cells.Add(new GridCell { Column = c, Value = CellValue(index, c) });

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Resources;
 using System.Security.Cryptography;
 using System.Text;
-using System.Web;
 
 namespace Welririx.Common { }
 namespace Welririx.Resources { }
@@ -88,11 +87,6 @@ namespace Welririx.Core
 				throw new InvalidOperationException(message + ": " + Message);
 			}
 			return this;
-		}
-
-		public override string ToString()
-		{
-			return Severity + " " + Code + " " + Message;
 		}
 	}
 
@@ -193,7 +187,7 @@ namespace Welririx.Core
 
 		public static bool LoadStringFromResourceFile(ref string value, string name, string resourceFile)
 		{
-			var rm = (ResourceManager)s_Managers[resourceFile];
+			ResourceManager rm = (ResourceManager)s_Managers[resourceFile];
 			if (rm == null)
 			{
 				rm = new ResourceManager(resourceFile, typeof(Strings).Assembly);
@@ -233,7 +227,7 @@ namespace Welririx.Core
 			}
 			if (s_ProgramConfig == null)
 			{
-				var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+				ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
 				s_ProgramConfig = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
 			}
 			KeyValueConfigurationElement e = s_ProgramConfig.AppSettings.Settings[name];
@@ -263,7 +257,7 @@ namespace Welririx.Core
 			{
 				return null;
 			}
-			var comp = (IComponent)Activator.CreateInstance(t);
+			IComponent comp = (IComponent)Activator.CreateInstance(t);
 			comp.CurrentUser = user;
 			return comp;
 		}
@@ -358,7 +352,7 @@ namespace Welririx.Core.AccessControl
 			{
 				return Result.Failure(2, "No password is kept for " + UserName);
 			}
-			using (var sha = SHA256.Create())
+			using (SHA256 sha = SHA256.Create())
 			{
 				byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(password ?? ""));
 				isCorrect = string.Equals(BitConverter.ToString(hash).Replace("-", ""), m_Hash, StringComparison.OrdinalIgnoreCase);

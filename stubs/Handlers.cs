@@ -1,7 +1,6 @@
 // Stand-in for the platform's main window: Start.axd lists the applets and opens one with a key;
 // Search.axd is the page of the generic search window.
 using System;
-using System.Linq;
 using System.Web;
 using System.Web.SessionState;
 using Welririx.Core;
@@ -19,11 +18,11 @@ namespace Welririx.UI.Web
 			string message = "";
 			if (req.HttpMethod == "POST")
 			{
-				var stack = new AppletStack(User.FromSettings());
+				AppletStack stack = new AppletStack(User.FromSettings());
 				context.Session[AppletStack.SessionKey] = stack;
 				int key;
 				int.TryParse(req.Form["key"], out key);
-				stack.Attach(new Page(), null, null);
+				stack.Attach(new Page(), null);
 				Result r = stack.Open(req.Form["applet"], key);
 				if (stack.Top != null && stack.Top.CurrentUrl != null)
 				{
@@ -41,7 +40,7 @@ namespace Welririx.UI.Web
 					stack.Messages.Clear();
 				}
 			}
-			var w = context.Response.Output;
+			System.IO.TextWriter w = context.Response.Output;
 			context.Response.ContentType = "text/html";
 			w.Write("<!DOCTYPE html><html><head><meta charset=\"utf-8\"/><title>Start</title></head><body><h1>Start</h1>");
 			if (message.Trim().Length > 0) w.Write("<p class=\"msg\">" + HttpUtility.HtmlEncode(message) + "</p>");
@@ -61,7 +60,7 @@ namespace Welririx.UI.Web
 		{
 			HeaderTitle = "Search";
 			Controls.Add(new Grid { ID = "gSearch" });
-			var nb = new NavigationBar { ID = "nbSearch" };
+			NavigationBar nb = new NavigationBar { ID = "nbSearch" };
 			nb.Controls.Add(new Button { ID = "btnSearchOK", Text = "OK", Event = "OnSearchOK" });
 			nb.Controls.Add(new Button { ID = "btnSearchCancel", Text = "Cancel", Event = "OnSearchCancel" });
 			Controls.Add(nb);

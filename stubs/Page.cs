@@ -40,10 +40,6 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>Queues a command for the next page that the applets render.</summary>
 		public Result AddCommand(Command command)
 		{
-			if (m_Stack == null)
-			{
-				return Result.Failure(8, "No applet is open on this page");
-			}
 			m_Stack.PendingCommands.Add(command);
 			return Result.Success;
 		}
@@ -80,14 +76,14 @@ namespace Welririx.UI.Web.Controls
 		{
 			foreach (Control c in All(this).ToList())
 			{
-				var input = c as IInput;
-				var label = c as Label;
-				var grid = c as Grid;
+				IInput input = c as IInput;
+				Label label = c as Label;
+				Grid grid = c as Grid;
 				if (input != null && !string.IsNullOrEmpty(input.Bind)) input.Value = applet.GetBound(input.Bind);
 				if (label != null && !string.IsNullOrEmpty(label.Bind)) label.Text = Converter.CastToString(applet.GetBound(label.Bind));
 				if (grids && grid != null && !string.IsNullOrEmpty(grid.Bind))
 				{
-					var table = applet.GetBound(grid.Bind) as System.Data.DataTable;
+					System.Data.DataTable table = applet.GetBound(grid.Bind) as System.Data.DataTable;
 					if (table != null) grid.AddData(table);
 				}
 			}
@@ -107,7 +103,7 @@ namespace Welririx.UI.Web.Controls
 
 		private void SaveState()
 		{
-			var s = new PageState();
+			PageState s = new PageState();
 			foreach (Control c in All(this).Where(c => c.ID != null))
 			{
 				s.Present.Add(c.ClientID);
@@ -122,7 +118,7 @@ namespace Welririx.UI.Web.Controls
 
 		private void RestoreState()
 		{
-			var s = m_Applet.PageStates[m_File] as PageState;
+			PageState s = m_Applet.PageStates[m_File] as PageState;
 			if (s == null) return;
 			foreach (Control c in All(this).Where(c => c.ID != null).ToList())
 			{
@@ -166,14 +162,14 @@ namespace Welririx.UI.Web.Controls
 				LoadSwappedControl(swap.Key.Substring(m_File.Length + 1), swap.Value);
 			}
 			string url = m_Applet.CurrentUrl;
-			var values = new Hashtable();
+			Hashtable values = new Hashtable();
 			bool post = Request.HttpMethod == "POST";
 			if (post)
 			{
 				RestoreState();
 				ReadPosted(values);
 			}
-			m_Stack.Attach(this, values, null);
+			m_Stack.Attach(this, values);
 			if (!post)
 			{
 				m_Stack.Load();
@@ -195,8 +191,8 @@ namespace Welririx.UI.Web.Controls
 		{
 			foreach (Control c in All(this).ToList())
 			{
-				var input = c as IInput;
-				var grid = c as Grid;
+				IInput input = c as IInput;
+				Grid grid = c as Grid;
 				if (input != null && c.Visible && input.Enabled && (Request.Form[c.ClientID] != null || Request.Form[c.ClientID + "$present"] != null))
 				{
 					object v;
@@ -236,7 +232,7 @@ namespace Welririx.UI.Web.Controls
 			else if (c is Grid) handler = ((Grid)c).Event;
 			else if (c is Button)
 			{
-				var b = (Button)c;
+				Button b = (Button)c;
 				handler = b.Event;
 				if (string.IsNullOrEmpty(handler) && b.Predefined == Button.PredefinedButtons.Close)
 				{

@@ -28,7 +28,7 @@ namespace Welririx.CDR.Project.Tests
 			CDRData.Reload();
 			NewPage = newPage ?? NewPage;
 			Stack = new AppletStack(user ?? User.FromSettings());
-			Stack.Attach(NewPage(), new Hashtable(), null);
+			Stack.Attach(NewPage(), new Hashtable());
 			Result r = Stack.Open("Welririx.CDR.Project." + applet, key);
 			Assert.True(r.IsSuccess, r.Message);
 			Load();
@@ -41,7 +41,7 @@ namespace Welririx.CDR.Project.Tests
 		/// <summary>A first request of the top applet's page.</summary>
 		public Result Load()
 		{
-			Stack.Attach(NewPage(), new Hashtable(), null);
+			Stack.Attach(NewPage(), new Hashtable());
 			return Stack.Load();
 		}
 
@@ -66,7 +66,7 @@ namespace Welririx.CDR.Project.Tests
 			}
 			ChildVisualApplet before = Top;
 			string url = before.CurrentUrl;
-			Stack.Attach(NewPage(), posted, null);
+			Stack.Attach(NewPage(), posted);
 			Result r = Stack.Post(source, handler);
 			if (Top != null && (Top != before || Top.CurrentUrl != url))
 			{

@@ -1,4 +1,3 @@
-using System;
 using Welririx.CDR;
 
 namespace Welririx.Core.ConfigurationNew.Derived.CDR

@@ -22,6 +22,8 @@ namespace Welririx.CDR
 		public const string Reversed = "Reversed";
 		public const string Voided = "Voided";
 
+		internal delegate void RowReader(DataRow row);
+
 		internal static readonly object SyncRoot = new object();
 		private static DataSet s_Data;
 
@@ -80,6 +82,43 @@ namespace Welririx.CDR
 			return Table(table).Rows.Find(key);
 		}
 
+		/// <summary>The row of that primary key; fails with "There is no {what} with key {key}" when none.</summary>
+		internal static Result Find(string table, object key, string what, out DataRow row)
+		{
+			row = Find(table, key);
+			return row != null ? Result.Success : Result.Failure(FeeResult.NotFound, "There is no " + what + " with key " + key);
+		}
+
+		/// <summary>Hands the row of that primary key to the reader while holding SyncRoot; fails as Find when none.</summary>
+		internal static Result Load(string table, object key, string what, RowReader read)
+		{
+			lock (SyncRoot)
+			{
+				DataRow row;
+				Result r = Find(table, key, what, out row);
+				if (r.IsSuccess)
+				{
+					read(row);
+				}
+				return r;
+			}
+		}
+
+		/// <summary>The fee rows that the payment pays, each with the amount that it pays.</summary>
+		internal static List<KeyValuePair<DataRow, decimal>> FeesPaidBy(int paymentKey)
+		{
+			List<KeyValuePair<DataRow, decimal>> fees = new List<KeyValuePair<DataRow, decimal>>();
+			foreach (DataRow detail in Select("FeePaymentDetail", "PaymentKey = " + paymentKey))
+			{
+				DataRow fee = Find("Fee", detail["ApplicationFeeKey"]);
+				if (fee != null)
+				{
+					fees.Add(new KeyValuePair<DataRow, decimal>(fee, (decimal)detail["Amount"]));
+				}
+			}
+			return fees;
+		}
+
 		/// <summary>The row of that key when it belongs to that project application, else null.</summary>
 		internal static DataRow FindOf(string table, object key, int applicationKey)
 		{
@@ -105,8 +144,8 @@ namespace Welririx.CDR
 		}
 
 		/// <summary>
-		/// The rows of those keys when each belongs to that application and is accepted; null when
-		/// one is not.
+		/// The rows of those keys when each belongs to that application and is accepted (when accept
+		/// is given); null when one is not.
 		/// </summary>
 		internal static List<DataRow> FindAllOf(string table, ICollection keys, int applicationKey, Predicate<DataRow> accept)
 		{
@@ -114,7 +153,7 @@ namespace Welririx.CDR
 			foreach (object key in keys)
 			{
 				DataRow row = FindOf(table, Convert.ToInt32(key), applicationKey);
-				if (row == null || !accept(row))
+				if (row == null || (accept != null && !accept(row)))
 				{
 					return null;
 				}
@@ -200,10 +239,6 @@ namespace Welririx.CDR
 		/// </summary>
 		internal static DataRow AddTransaction(string type, int applicationKey, decimal amount, IFeeTransaction transaction, IUser user)
 		{
-			if (user == null && transaction != null)
-			{
-				user = transaction.CurrentUser;
-			}
 			DataTable t = Table("FeeTransaction");
 			DataRow row = t.NewRow();
 			row["FeeTransactionKey"] = NewKey("FeeTransaction");
@@ -216,7 +251,7 @@ namespace Welririx.CDR
 				row["Authorization"] = transaction.Authorization ?? "";
 				row["Comments"] = transaction.Comments ?? "";
 			}
-			row["UserName"] = user == null ? "" : user.UserName ?? "";
+			row["UserName"] = user.UserName;
 			row["TransactionDateTime"] = ServerApplication.GetDateNow();
 			t.Rows.Add(row);
 			return row;

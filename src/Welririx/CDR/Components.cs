@@ -11,7 +11,7 @@ namespace Welririx.CDR
 	/// <summary>
 	/// Base of the CDR components: the user they work for and their data provider.
 	/// </summary>
-	[Serializable]
+	[Serializable()]
 	public abstract class CDRComponent : IComponent
 	{
 		public IUser CurrentUser { get; set; }
@@ -22,7 +22,7 @@ namespace Welririx.CDR
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class ProjectApplicationType : IApplicationType
 	{
 		public int ApplicationTypeKey { get; set; }
@@ -41,13 +41,13 @@ namespace Welririx.CDR
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class ApplicationStatus : IStatusCode
 	{
 		public string Code { get; set; } = "";
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class ContactIdentity : IContactIdentity
 	{
 		public string FirstName { get; set; } = "";
@@ -55,7 +55,7 @@ namespace Welririx.CDR
 		public string LastName { get; set; } = "";
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class Contact : CDRComponent, IContact
 	{
 		private ContactIdentity m_Identity = new ContactIdentity();
@@ -70,33 +70,29 @@ namespace Welririx.CDR
 
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
+			return CDRData.Load("Contact", ContactKey, "contact", Read);
+		}
+
+		private void Read(DataRow row)
+		{
+			m_Identity = new ContactIdentity
 			{
-				DataRow row = CDRData.Find("Contact", ContactKey);
-				if (row == null)
-				{
-					return Result.Failure(FeeResult.NotFound, "There is no contact with key " + ContactKey);
-				}
-				m_Identity = new ContactIdentity
-				{
-					FirstName = (string)row["FirstName"],
-					MiddleName = (string)row["MiddleName"],
-					LastName = (string)row["LastName"]
-				};
-				AddressLine1 = (string)row["AddressLine1"];
-				AddressLine2 = (string)row["AddressLine2"];
-				City = (string)row["City"];
-				State = (string)row["State"];
-				PostalCode = (string)row["PostalCode"];
-			}
-			return Result.Success;
+				FirstName = (string)row["FirstName"],
+				MiddleName = (string)row["MiddleName"],
+				LastName = (string)row["LastName"]
+			};
+			AddressLine1 = (string)row["AddressLine1"];
+			AddressLine2 = (string)row["AddressLine2"];
+			City = (string)row["City"];
+			State = (string)row["State"];
+			PostalCode = (string)row["PostalCode"];
 		}
 	}
 
 	/// <summary>
 	/// A fee group; the generic search lists all of them.
 	/// </summary>
-	[Serializable]
+	[Serializable()]
 	public class FeeGroup : CDRComponent, IFeeGroup, ISearchable
 	{
 		public string Code { get; set; } = "";
@@ -112,7 +108,7 @@ namespace Welririx.CDR
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class FeeTypeVersion : IFeeTypeVersion
 	{
 		public FeeTypeVersion()
@@ -159,7 +155,7 @@ namespace Welririx.CDR
 	/// The fee account of a project application (ApplicationKey is the ProjectApplicationKey): its
 	/// fees, payments, deposits and overpayment.
 	/// </summary>
-	[Serializable]
+	[Serializable()]
 	public class Application : CDRComponent, IApplication
 	{
 		public int ApplicationKey { get; set; }
@@ -171,16 +167,7 @@ namespace Welririx.CDR
 		/// <summary>Loads the overpayment of the application of ApplicationKey.</summary>
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
-			{
-				DataRow row = CDRData.Find("ProjectApplication", ApplicationKey);
-				if (row == null)
-				{
-					return Result.Failure(FeeResult.NotFound, "There is no project application with key " + ApplicationKey);
-				}
-				Read(row);
-			}
-			return Result.Success;
+			return CDRData.Load("ProjectApplication", ApplicationKey, "project application", Read);
 		}
 
 		internal void Read(DataRow projectApplication)
@@ -246,7 +233,7 @@ namespace Welririx.CDR
 		{
 			lock (CDRData.SyncRoot)
 			{
-				List<DataRow> rows = CDRData.FindAllOf("Fee", feeKeys, ApplicationKey, row => (bool)row["IsDeposit"] && !(bool)row["IsCleared"]);
+				List<DataRow> rows = CDRData.FindAllOf("Fee", feeKeys, ApplicationKey, IsUnclearedDeposit);
 				if (rows == null)
 				{
 					return Result.Failure(FeeResult.NotFound, "A selected fee is not an uncleared deposit of this application");
@@ -254,12 +241,16 @@ namespace Welririx.CDR
 				foreach (DataRow row in rows)
 				{
 					row["IsCleared"] = true;
-					row["FeeStatus"] = FeeStatus.Cleared.ToString();
 					DataRow trans = CDRData.AddTransaction("ClearDeposit", ApplicationKey, (decimal)row["TotalPaidAmount"], transaction, CurrentUser);
 					trans["ApplicationFeeKey"] = row["ApplicationFeeKey"];
 				}
 			}
 			return Result.Success;
+		}
+
+		private static bool IsUnclearedDeposit(DataRow fee)
+		{
+			return (bool)fee["IsDeposit"] && !(bool)fee["IsCleared"];
 		}
 
 		/// <summary>
@@ -291,7 +282,7 @@ namespace Welririx.CDR
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class Fee : CDRComponent, IFee
 	{
 		private Application m_Application;
@@ -306,7 +297,6 @@ namespace Welririx.CDR
 		public string FeeGroup { get; set; }
 		public string FeeCode { get; set; }
 		public string FeeDescription { get; set; }
-		public string BudgetNumber { get; set; }
 		public decimal Value { get; set; }
 		public double Quantity { get; set; }
 		public decimal TotalAmount { get; set; }
@@ -326,34 +316,30 @@ namespace Welririx.CDR
 
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
-			{
-				DataRow row = CDRData.Find("Fee", ApplicationFeeKey);
-				if (row == null)
-				{
-					return Result.Failure(FeeResult.NotFound, "There is no fee with key " + ApplicationFeeKey);
-				}
-				FeeType = (int)row["FeeTypeKey"];
-				ReadFeeType();
-				FeeCode = (string)row["FeeCode"];
-				FeeDescription = (string)row["FeeDescription"];
-				BudgetNumber = (string)row["BudgetNumber"];
-				Value = (decimal)row["Value"];
-				Quantity = (double)row["Quantity"];
-				TotalAmount = (decimal)row["TotalAmount"];
-				TotalPaidAmount = (decimal)row["TotalPaidAmount"];
-				TotalPaidAtCost = (decimal)row["TotalPaidAtCost"];
-				TotalUnpaidPenaltyAmount = (decimal)row["TotalUnpaidPenaltyAmount"];
-				LineItemKey = 1;
-				IsWaivable = (bool)row["IsWaivable"];
-				IsWaived = (bool)row["IsWaived"];
-				IsHiddenInApplication = (bool)row["IsHiddenInApplication"];
-				IsRefundable = (bool)row["IsRefundable"];
-				FeeStatus = (FeeStatus)Enum.Parse(typeof(FeeStatus), (string)row["FeeStatus"]);
-				Comments = (string)row["Comments"];
-				m_Application = new Application { CurrentUser = CurrentUser, ApplicationKey = (int)row["ProjectApplicationKey"] };
-				return m_Application.LoadByKey();
-			}
+			Result r = CDRData.Load("Fee", ApplicationFeeKey, "fee", Read);
+			return r.HasFailed ? r : m_Application.LoadByKey();
+		}
+
+		private void Read(DataRow row)
+		{
+			FeeType = (int)row["FeeTypeKey"];
+			ReadFeeType();
+			FeeCode = (string)row["FeeCode"];
+			FeeDescription = (string)row["FeeDescription"];
+			Value = (decimal)row["Value"];
+			Quantity = (double)row["Quantity"];
+			TotalAmount = (decimal)row["TotalAmount"];
+			TotalPaidAmount = (decimal)row["TotalPaidAmount"];
+			TotalPaidAtCost = (decimal)row["TotalPaidAtCost"];
+			TotalUnpaidPenaltyAmount = (decimal)row["TotalUnpaidPenaltyAmount"];
+			LineItemKey = 1;
+			IsWaivable = (bool)row["IsWaivable"];
+			IsWaived = (bool)row["IsWaived"];
+			IsHiddenInApplication = (bool)row["IsHiddenInApplication"];
+			IsRefundable = (bool)row["IsRefundable"];
+			FeeStatus = (FeeStatus)Enum.Parse(typeof(FeeStatus), (string)row["FeeStatus"]);
+			Comments = (string)row["Comments"];
+			m_Application = new Application { CurrentUser = CurrentUser, ApplicationKey = (int)row["ProjectApplicationKey"] };
 		}
 
 		/// <summary>
@@ -369,7 +355,6 @@ namespace Welririx.CDR
 			}
 			FeeCode = (string)type["FeeCode"];
 			FeeDescription = (string)type["FeeDescription"];
-			BudgetNumber = (string)type["BudgetNumber"];
 			Value = (decimal)type["Value"];
 			Quantity = (double)type["Quantity"];
 			IsWaivable = (bool)type["IsWaivable"];
@@ -394,7 +379,6 @@ namespace Welririx.CDR
 			FeeGroup = "";
 			FeeCode = "";
 			FeeDescription = "";
-			BudgetNumber = "";
 			Value = 0;
 			Quantity = 0;
 			TotalAmount = 0;
@@ -413,7 +397,7 @@ namespace Welririx.CDR
 		}
 
 		/// <summary>
-		/// Copies the fee's type (key, group, code, description, budget number, waivable,
+		/// Copies the fee's type (key, group, code, description, waivable,
 		/// refundable, limits); with copyValues also its key, amounts, waiver, status, comments
 		/// and application.
 		/// </summary>
@@ -423,8 +407,6 @@ namespace Welririx.CDR
 			FeeGroup = source.FeeGroup;
 			FeeCode = source.FeeCode;
 			FeeDescription = source.FeeDescription;
-			Fee fee = source as Fee;
-			BudgetNumber = fee == null ? "" : fee.BudgetNumber;
 			IsWaivable = source.IsWaivable;
 			IsRefundable = source.IsRefundable;
 			FeeTypeVersion = new FeeTypeVersion(source.FeeTypeVersion);
@@ -452,16 +434,10 @@ namespace Welririx.CDR
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class FeeTransaction : CDRComponent, IFeeTransaction
 	{
-		private IApplication m_Application = new Application();
-
-		public IApplication Application
-		{
-			get { return m_Application; }
-			set { m_Application = value ?? new Application(); }
-		}
+		public IApplication Application { get; set; } = new Application();
 
 		public decimal Amount { get; set; }
 		public string AdjustmentReason { get; set; } = "";
@@ -469,7 +445,7 @@ namespace Welririx.CDR
 		public string Comments { get; set; } = "";
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class FeePayment : CDRComponent, IFeePayment
 	{
 		private Contact m_Contact;
@@ -480,9 +456,7 @@ namespace Welririx.CDR
 		}
 
 		public int PaymentKey { get; set; }
-		public int ApplicationKey { get; private set; }
 		public ApplicationPaymentMethod PaymentMethod { get; private set; }
-		public string PaymentStatus { get; private set; }
 		public DateTime PaymentDate { get; private set; }
 		public decimal PaymentAmount { get; private set; }
 		public decimal AmountConfirmed { get; set; }
@@ -497,36 +471,28 @@ namespace Welririx.CDR
 		/// <summary>Loads the payment of PaymentKey; its Contact gets its key but is not loaded.</summary>
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
-			{
-				DataRow row = CDRData.Find("FeePayment", PaymentKey);
-				if (row == null)
-				{
-					return Result.Failure(FeeResult.NotFound, "There is no payment with key " + PaymentKey);
-				}
-				ApplicationKey = (int)row["ProjectApplicationKey"];
-				PaymentMethod = (ApplicationPaymentMethod)Enum.Parse(typeof(ApplicationPaymentMethod), (string)row["PaymentMethod"]);
-				PaymentStatus = (string)row["PaymentStatus"];
-				PaymentDate = (DateTime)row["PaymentDate"];
-				PaymentAmount = (decimal)row["PaymentAmount"];
-				AmountConfirmed = (decimal)row["AmountConfirmed"];
-				CheckNumber = (string)row["CheckNumber"];
-				CheckID = (string)row["CheckID"];
-				CheckBank = (string)row["CheckBank"];
-				CheckName = (string)row["CheckName"];
-				CardType = (string)row["CardType"];
-				Comments = (string)row["Comments"];
-				m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
-			}
-			return Result.Success;
+			return CDRData.Load("FeePayment", PaymentKey, "payment", Read);
+		}
+
+		private void Read(DataRow row)
+		{
+			PaymentMethod = (ApplicationPaymentMethod)Enum.Parse(typeof(ApplicationPaymentMethod), (string)row["PaymentMethod"]);
+			PaymentDate = (DateTime)row["PaymentDate"];
+			PaymentAmount = (decimal)row["PaymentAmount"];
+			AmountConfirmed = (decimal)row["AmountConfirmed"];
+			CheckNumber = (string)row["CheckNumber"];
+			CheckID = (string)row["CheckID"];
+			CheckBank = (string)row["CheckBank"];
+			CheckName = (string)row["CheckName"];
+			CardType = (string)row["CardType"];
+			Comments = (string)row["Comments"];
+			m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
 		}
 
 		public void Clear()
 		{
 			PaymentKey = 0;
-			ApplicationKey = 0;
 			PaymentMethod = ApplicationPaymentMethod.Cash;
-			PaymentStatus = "";
 			PaymentDate = DateTime.MinValue;
 			PaymentAmount = 0;
 			AmountConfirmed = 0;
@@ -546,13 +512,9 @@ namespace Welririx.CDR
 				"BudgetNumber", typeof(string), "Amount", typeof(decimal));
 			lock (CDRData.SyncRoot)
 			{
-				foreach (DataRow detail in CDRData.Select("FeePaymentDetail", "PaymentKey = " + PaymentKey))
+				foreach (KeyValuePair<DataRow, decimal> paid in CDRData.FeesPaidBy(PaymentKey))
 				{
-					DataRow fee = CDRData.Find("Fee", detail["ApplicationFeeKey"]);
-					if (fee != null)
-					{
-						fees.Rows.Add(fee["ApplicationFeeKey"], fee["FeeDescription"], fee["BudgetNumber"], detail["Amount"]);
-					}
+					fees.Rows.Add(paid.Key["ApplicationFeeKey"], paid.Key["FeeDescription"], paid.Key["BudgetNumber"], paid.Value);
 				}
 			}
 			dsFees = new DataSet();
@@ -561,14 +523,12 @@ namespace Welririx.CDR
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class RefundTransaction : CDRComponent, IRefundTransaction
 	{
 		private Contact m_Contact = new Contact();
 
 		public int RefundTransactionNumber { get; set; }
-		public int ApplicationKey { get; private set; }
-		public int ApplicantKey { get; private set; }
 		public decimal RefundAmount { get; private set; }
 		public DateTime TransactionDateTime { get; private set; }
 		public IContact Contact { get { return m_Contact; } }
@@ -576,20 +536,14 @@ namespace Welririx.CDR
 		/// <summary>Loads the refund of RefundTransactionNumber; its Contact gets its key but is not loaded.</summary>
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
-			{
-				DataRow row = CDRData.Find("RefundTransaction", RefundTransactionNumber);
-				if (row == null)
-				{
-					return Result.Failure(FeeResult.NotFound, "There is no refund transaction " + RefundTransactionNumber);
-				}
-				ApplicationKey = (int)row["ApplicationKey"];
-				ApplicantKey = (int)row["ApplicantKey"];
-				RefundAmount = (decimal)row["RefundAmount"];
-				TransactionDateTime = (DateTime)row["TransactionDateTime"];
-				m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
-			}
-			return Result.Success;
+			return CDRData.Load("RefundTransaction", RefundTransactionNumber, "refund transaction", Read);
+		}
+
+		private void Read(DataRow row)
+		{
+			RefundAmount = (decimal)row["RefundAmount"];
+			TransactionDateTime = (DateTime)row["TransactionDateTime"];
+			m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
 		}
 	}
 }

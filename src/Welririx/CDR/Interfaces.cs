@@ -15,7 +15,6 @@ namespace Welririx.CDR
 		public const long InvalidFeeGroup = 7100001L;
 		public const long InvalidFeeCode = 7100002L;
 		public const long InvalidFeeCodeGroup = 7100003L;
-		public const long InvalidAmount = 7100004L;
 		public const long NotFound = 7100005L;
 	}
 
@@ -29,8 +28,7 @@ namespace Welririx.CDR
 	{
 		Unpaid,
 		Paid,
-		Waived,
-		Cleared
+		Waived
 	}
 
 	public enum ApplicationPaymentMethod
@@ -104,7 +102,6 @@ namespace Welririx.CDR
 
 	public interface IContact : IComponent
 	{
-		int ContactKey { get; set; }
 		IContactIdentity Identity { get; }
 		string AddressLine1 { get; }
 		string AddressLine2 { get; }

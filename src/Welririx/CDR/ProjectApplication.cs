@@ -12,7 +12,7 @@ namespace Welririx.CDR.Project
 	/// A project application with its fee account: loads it, adds fees to it, and records its
 	/// refunds, payment reversals, transfers, voids, waivers and confirmations.
 	/// </summary>
-	[Serializable]
+	[Serializable()]
 	public class ProjectApplication : CDRComponent, IProjectApplication
 	{
 		private ProjectApplicationType m_ApplicationType = new ProjectApplicationType();
@@ -62,16 +62,7 @@ namespace Welririx.CDR.Project
 
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
-			{
-				DataRow row = CDRData.Find("ProjectApplication", ProjectApplicationKey);
-				if (row == null)
-				{
-					return NotFound();
-				}
-				Load(row);
-			}
-			return Result.Success;
+			return CDRData.Load("ProjectApplication", ProjectApplicationKey, "project application", Load);
 		}
 
 		/// <summary>Loads the application whose number is ApplicationNumber, ignoring case; NoDataFound when none.</summary>
@@ -84,9 +75,9 @@ namespace Welririx.CDR.Project
 				{
 					return Result.NoDataFound;
 				}
-				Load(row);
+				ProjectApplicationKey = (int)row["ProjectApplicationKey"];
 			}
-			return Result.Success;
+			return LoadByKey();
 		}
 
 		private void Load(DataRow row)
@@ -99,9 +90,10 @@ namespace Welririx.CDR.Project
 			m_Application.Read(row);
 		}
 
-		private Result NotFound()
+		/// <summary>The row of this application; fails when there is none.</summary>
+		private Result FindRow(out DataRow row)
 		{
-			return Result.Failure(FeeResult.NotFound, "There is no project application with key " + ProjectApplicationKey);
+			return CDRData.Find("ProjectApplication", ProjectApplicationKey, "project application", out row);
 		}
 
 		/// <summary>Table: ProjectApplicationKey, ApplicationNumber, ApplicationType (its code), TotalOverpayments.</summary>
@@ -133,9 +125,11 @@ namespace Welririx.CDR.Project
 		{
 			lock (CDRData.SyncRoot)
 			{
-				if (CDRData.Find("ProjectApplication", ProjectApplicationKey) == null)
+				DataRow app;
+				Result found = FindRow(out app);
+				if (found.HasFailed)
 				{
-					return NotFound();
+					return found;
 				}
 
 				string group = (fee.FeeGroup ?? "").Trim();
@@ -213,13 +207,7 @@ namespace Welririx.CDR.Project
 					return Result.Failure(FeeResult.NotFound, "There is no fee with key " + fee.ApplicationFeeKey + " on this application");
 				}
 				decimal atCost = (decimal)row["TotalPaidAtCost"];
-				decimal paid = atCost != 0 ? atCost : (decimal)row["TotalPaidAmount"];
 				decimal amount = fee.TotalAmount;
-				if (amount < 0 || amount > paid)
-				{
-					return Result.Failure(FeeResult.InvalidAmount, "Invalid Refund Amount");
-				}
-
 				DataRow trans = CDRData.AddTransaction("RefundFee", ProjectApplicationKey, amount, transaction, CurrentUser);
 				trans["ApplicationFeeKey"] = row["ApplicationFeeKey"];
 				trans["SupervisorUserName"] = SupervisorApproval.UserNameOf(approval);
@@ -240,7 +228,7 @@ namespace Welririx.CDR.Project
 		{
 			lock (CDRData.SyncRoot)
 			{
-				List<DataRow> rows = CDRData.FindAllOf("Fee", feeKeys, ProjectApplicationKey, row => true);
+				List<DataRow> rows = CDRData.FindAllOf("Fee", feeKeys, ProjectApplicationKey, null);
 				if (rows == null)
 				{
 					return Result.Failure(FeeResult.NotFound, "A selected fee is not a fee of this application");
@@ -268,16 +256,13 @@ namespace Welririx.CDR.Project
 		{
 			lock (CDRData.SyncRoot)
 			{
-				DataRow app = CDRData.Find("ProjectApplication", ProjectApplicationKey);
-				if (app == null)
+				DataRow app;
+				Result found = FindRow(out app);
+				if (found.HasFailed)
 				{
-					return NotFound();
+					return found;
 				}
 				decimal amount = transaction.Amount;
-				if (amount <= 0 || amount > (decimal)app["TotalOverpayments"])
-				{
-					return Result.Failure(FeeResult.InvalidAmount, "Invalid refund amount");
-				}
 				DataRow applicant;
 				if (respAccountHolder != null && respAccountHolder.ApplicantKey > 1)
 				{
@@ -325,10 +310,11 @@ namespace Welririx.CDR.Project
 		{
 			lock (CDRData.SyncRoot)
 			{
-				DataRow from = CDRData.Find("ProjectApplication", ProjectApplicationKey);
-				if (from == null)
+				DataRow from;
+				Result found = FindRow(out from);
+				if (found.HasFailed)
 				{
-					return NotFound();
+					return found;
 				}
 				DataRow to = null;
 				if (projTo != null && projTo.ProjectApplicationKey > 1 && projTo.ProjectApplicationKey != ProjectApplicationKey)
@@ -340,11 +326,6 @@ namespace Welririx.CDR.Project
 					return Result.Failure(FeeResult.NotFound, "There is no application to transfer to");
 				}
 				decimal amount = transaction.Amount;
-				if (amount <= 0 || amount > (decimal)from["TotalOverpayments"])
-				{
-					return Result.Failure(FeeResult.InvalidAmount, "Invalid transfer amount");
-				}
-
 				from["TotalOverpayments"] = (decimal)from["TotalOverpayments"] - amount;
 				to["TotalOverpayments"] = (decimal)to["TotalOverpayments"] + amount;
 				m_Application.Read(from);
@@ -390,11 +371,10 @@ namespace Welririx.CDR.Project
 					return r;
 				}
 				row["PaymentStatus"] = CDRData.Reversed;
-				foreach (DataRow detail in CDRData.Select("FeePaymentDetail", "PaymentKey = " + payment.PaymentKey))
+				foreach (KeyValuePair<DataRow, decimal> paid in CDRData.FeesPaidBy(payment.PaymentKey))
 				{
-					DataRow fee = CDRData.Find("Fee", detail["ApplicationFeeKey"]);
-					fee["TotalPaidAmount"] = (decimal)fee["TotalPaidAmount"] - (decimal)detail["Amount"];
-					fee["FeeStatus"] = FeeStatus.Unpaid.ToString();
+					paid.Key["TotalPaidAmount"] = (decimal)paid.Key["TotalPaidAmount"] - paid.Value;
+					paid.Key["FeeStatus"] = FeeStatus.Unpaid.ToString();
 				}
 				DataRow trans = CDRData.AddTransaction("ReversePayment", ProjectApplicationKey, (decimal)row["PaymentAmount"], transaction, CurrentUser);
 				trans["PaymentKey"] = row["PaymentKey"];
@@ -440,24 +420,17 @@ namespace Welririx.CDR.Project
 				{
 					return r;
 				}
-				decimal amount = (decimal)row["PaymentAmount"];
-				decimal confirmed = payment.AmountConfirmed;
-				if (confirmed < 0 || confirmed > amount)
-				{
-					return Result.Failure(FeeResult.InvalidAmount, "Invalid Confirmed Amount - The total confirmed amount is greater than the payment amount");
-				}
-				row["AmountConfirmed"] = confirmed;
-				if (confirmed == amount)
+				row["AmountConfirmed"] = payment.AmountConfirmed;
+				if (payment.AmountConfirmed == (decimal)row["PaymentAmount"])
 				{
 					row["PaymentStatus"] = CDRData.Paid;
-					foreach (DataRow detail in CDRData.Select("FeePaymentDetail", "PaymentKey = " + payment.PaymentKey))
+					foreach (KeyValuePair<DataRow, decimal> paid in CDRData.FeesPaidBy(payment.PaymentKey))
 					{
-						DataRow fee = CDRData.Find("Fee", detail["ApplicationFeeKey"]);
-						decimal paid = (decimal)fee["TotalPaidAmount"] + (decimal)detail["Amount"];
-						fee["TotalPaidAmount"] = paid;
-						if (paid >= (decimal)fee["TotalAmount"])
+						decimal total = (decimal)paid.Key["TotalPaidAmount"] + paid.Value;
+						paid.Key["TotalPaidAmount"] = total;
+						if (total >= (decimal)paid.Key["TotalAmount"])
 						{
-							fee["FeeStatus"] = FeeStatus.Paid.ToString();
+							paid.Key["FeeStatus"] = FeeStatus.Paid.ToString();
 						}
 					}
 				}

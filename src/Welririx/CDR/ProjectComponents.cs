@@ -6,60 +6,41 @@ using Welririx.Core.Data.Paging;
 
 namespace Welririx.CDR.Project
 {
-	[Serializable]
+	[Serializable()]
 	public class Applicant : CDRComponent, IApplicant
 	{
 		private Contact m_Contact = new Contact();
 
 		public int ApplicantKey { get; set; }
-		public int ProjectApplicationKey { get; private set; }
 		public IContact Contact { get { return m_Contact; } }
-		public bool IsPrimary { get; private set; }
 		public bool IsResponsibleAccountHolder { get; private set; }
 
 		/// <summary>Loads the applicant of ApplicantKey with its contact.</summary>
 		public Result LoadByKey()
 		{
-			lock (CDRData.SyncRoot)
-			{
-				DataRow row = CDRData.Find("Applicant", ApplicantKey);
-				if (row == null)
-				{
-					return Result.Failure(FeeResult.NotFound, "There is no applicant with key " + ApplicantKey);
-				}
-				ProjectApplicationKey = (int)row["ProjectApplicationKey"];
-				IsPrimary = (bool)row["IsPrimary"];
-				IsResponsibleAccountHolder = (bool)row["IsResponsibleAccountHolder"];
-				m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
-				return m_Contact.LoadByKey();
-			}
+			Result r = CDRData.Load("Applicant", ApplicantKey, "applicant", Read);
+			return r.HasFailed ? r : m_Contact.LoadByKey();
+		}
+
+		private void Read(DataRow row)
+		{
+			IsResponsibleAccountHolder = (bool)row["IsResponsibleAccountHolder"];
+			m_Contact = new Contact { CurrentUser = CurrentUser, ContactKey = (int)row["ContactKey"] };
 		}
 	}
 
 	/// <summary>
 	/// A fee type, used as the filter of a fee type search: the members that are set narrow it.
 	/// </summary>
-	[Serializable]
+	[Serializable()]
 	public class FeeType : CDRComponent, IFeeType
 	{
-		private IFeeGroup m_FeeGroup = new FeeGroup();
-		private IApplicationType m_ApplicationType = new ProjectApplicationType();
-
 		public int FeeTypeKey { get; set; }
 		public string FeeCode { get; set; } = "";
 		public string FeeDescription { get; set; } = "";
 
-		public IFeeGroup FeeGroup
-		{
-			get { return m_FeeGroup; }
-			set { m_FeeGroup = value ?? new FeeGroup(); }
-		}
-
-		public IApplicationType ApplicationType
-		{
-			get { return m_ApplicationType; }
-			set { m_ApplicationType = value ?? new ProjectApplicationType(); }
-		}
+		public IFeeGroup FeeGroup { get; set; } = new FeeGroup();
+		public IApplicationType ApplicationType { get; set; } = new ProjectApplicationType();
 
 		/// <summary>
 		/// Table: APPROJFEETYPEKEY, FeeGroup, FeeCode, FeeDescription of the fee types with that
@@ -104,13 +85,13 @@ namespace Welririx.CDR.Project
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class SupervisorEmployee : ISupervisorEmployee
 	{
 		public bool IsSupervisor { get; internal set; }
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class SupervisorUser : ISupervisorUser
 	{
 		private SupervisorEmployee m_Employee = new SupervisorEmployee();
@@ -130,7 +111,7 @@ namespace Welririx.CDR.Project
 		}
 	}
 
-	[Serializable]
+	[Serializable()]
 	public class SupervisorApproval : CDRComponent, ISupervisorApproval
 	{
 		private SupervisorUser m_Supervisor = new SupervisorUser();

@@ -1,4 +1,3 @@
-using System;
 using Welririx.Core;
 using Welririx.Core.Data.Paging;
 
@@ -16,22 +15,9 @@ namespace Welririx.CDR.Project
 			get { return "gFeeTypes"; }
 		}
 
-		protected override Result SetDefaultValues()
-		{
-			Result r = base.SetDefaultValues();
-			CompList.Clear();
-			return r;
-		}
-
 		public override Result InitView(object objKey)
 		{
-			IFeeType filter = objKey as IFeeType;
-			if (filter == null)
-			{
-				return Result.Failure(FeeResult.InvalidFeeCode, "No fee type filter was given");
-			}
-
-			CompList.Add(filter, m_FeeType);
+			CompList.Add((IFeeType)objKey, m_FeeType);
 			return OpenModalWindow(PagePath + "/ProjFeeDescPopup.aspx", 600, 400, "Fee Types");
 		}
 
