@@ -99,7 +99,7 @@ namespace Welririx.CDR.Project.Tests
 			Assert.Equal(false, d.Top.GetBound("Fee.IsHiddenInApplication"));
 		}
 
-		/// <summary>The fee type picked in the description popup and the group picked in the generic search fill the form.</summary>
+		/// <summary>The fee type picked in the description popup and the fee group picked in the group search fill the form.</summary>
 		[Fact]
 		public void PopupsFillTheFeeTypeAndGroup()
 		{
@@ -118,10 +118,9 @@ namespace Welririx.CDR.Project.Tests
 			Assert.Equal("BLD", d.Shows("ebFeeGroup"));
 
 			d.PostFrom("ebFeeGroup", "OnFeeGroupPopup");
-			var search = new DataTablePager();
-			search.Columns.Add("Code");
-			search.Rows.Add("PLN");
-			d.Post("OnSearchOK", "gSearch", Driver.Grid(search, "Code", new object[] { "PLN" }, "Code"));
+			DataSetPager groups;
+			new FeeGroup().Search(out groups);
+			d.Post("OnSearchOK", "gSearch", Driver.Grid(groups.Tables[0], "Code", new object[] { "PLN" }, "Code"));
 			Assert.Equal("PLN", d.Shows("ebFeeGroup"));
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Linq;
 using Welririx.Core;
 using Welririx.Core.ConfigurationNew.Derived.CDR;
@@ -20,10 +21,14 @@ namespace Welririx.CDR.Project.Tests
 			get { return (CDRConfig)ServerApplication.ConfigContext.GetConfig("CDR"); }
 		}
 
+		/// <summary>The applicant picked, not the responsible account holder, is refunded and named on the receipt.</summary>
 		[Fact]
 		public void RefundsWithASupervisorAndShowsTheReceipt()
 		{
-			Driver d = OpenOnApplicant(61);
+			var customer = new Label { ID = "lbCustomer" };
+			var address = new Label { ID = "lbAddr" };
+			Driver d = OpenOnApplicant(62);
+			d.NewPage = () => { var p = new Page(); p.Controls.Add(customer); p.Controls.Add(address); return p; };
 			Assert.Equal("ProjFeeRefundOverpayment.aspx", d.PageFile);
 			Assert.Equal(150m, d.Top.GetBound("FeeTransaction.Amount"));
 			d.Bind("FeeTransaction.Amount", 40m);
@@ -38,7 +43,11 @@ namespace Welririx.CDR.Project.Tests
 			Assert.Equal(110m, Driver.App(1001).Application.TotalOverpayments);
 			Assert.Equal("150.00", d.Shows("lbOverpayAmt"));
 			Assert.Equal("40", d.Shows("lbRefundAmt"));
-			Assert.NotNull(d.Shows("lbTransNo"));
+			DataRow refund = CDRData.Data.Tables["RefundTransaction"].Rows[0];
+			Assert.Equal(62, refund["ApplicantKey"]);
+			Assert.Equal(refund["RefundTransactionNumber"].ToString(), d.Shows("lbTransNo"));
+			Assert.Equal("John Smith\n", customer.Text);
+			Assert.Equal("5 Oak Ave\nSuite 2\nPortland OR,  97201", address.Text);
 		}
 
 		/// <summary>Without the approval setting the approval button goes and the refund is direct.</summary>

@@ -76,13 +76,12 @@ namespace Welririx.CDR.Project.Tests
 			Assert.Empty(Awaiting().Select("PaymentKey = 53"));
 		}
 
-		private static Driver ConfirmDetail(int paymentKey, EditBox box, Grid feesPaid = null)
+		private static Driver ConfirmDetail(int paymentKey, params System.Web.UI.Control[] controls)
 		{
 			var d = new Driver("ProjFeeConfirmApplet", 1001, null, () =>
 			{
 				var p = new Page();
-				p.Controls.Add(box);
-				if (feesPaid != null) p.Controls.Add(feesPaid);
+				foreach (var c in controls) p.Controls.Add(c);
 				return p;
 			});
 			d.Post("OnFeeConfirmGridNext", "gFeeConfirmGrid", PaymentGrid(Awaiting(), paymentKey));
@@ -90,13 +89,15 @@ namespace Welririx.CDR.Project.Tests
 			return d;
 		}
 
-		/// <summary>A part confirmed leaves the payment awaiting; the rest takes it off; the receipt lists the fees paid.</summary>
+		/// <summary>A part confirmed leaves the payment awaiting; the rest takes it off and pays its fee; the receipt names the payer and lists the fees paid.</summary>
 		[Fact]
 		public void ConfirmsAPaymentInParts()
 		{
 			var box = new EditBox { ID = "ebConfirmAmt" };
 			var feesPaid = new Grid { ID = "gFeesPaid" };
-			Driver d = ConfirmDetail(52, box, feesPaid);
+			var customer = new Label { ID = "lbCustomer" };
+			var address = new Label { ID = "lbAddr" };
+			Driver d = ConfirmDetail(52, box, feesPaid, customer, address);
 			Assert.Equal("50.00", box.Text);
 
 			d.Post("OnFeePaymentConfirm", "ebConfirmAmt", 20m);
@@ -106,11 +107,14 @@ namespace Welririx.CDR.Project.Tests
 			DataRow fee = feesPaid.State.Data.Rows[0];
 			Assert.Equal(42, fee["gcFeeKey"]);
 			Assert.Equal(80m, fee["gcPaymentAmt"]);
+			Assert.Equal("Ann B. Lee\n", customer.Text);
+			Assert.Equal("12 Main St\nSalem OR,  97001", address.Text);
 
 			d.Post("OnFeeConfirmPrevious");
 			Assert.Equal("30.00", box.Text);
 			d.Post("OnFeePaymentConfirm", "ebConfirmAmt", 30m);
 			Assert.Empty(Awaiting().Select("PaymentKey = 52"));
+			Assert.Equal(80m, Driver.Fee(42).TotalPaidAmount);
 		}
 
 		[Fact]

@@ -6,11 +6,13 @@ namespace Welririx.CDR.Project.Tests
 {
 	public class TransferTests
 	{
+		/// <summary>The target, holding 5.00 beforehand, gains the amount on top of it.</summary>
 		[Fact]
 		public void TransfersToTheApplicationTyped()
 		{
 			var d = new Driver("ProjFeeTransferOverpaymentApplet", 1001);
 			Assert.Equal(150m, d.Top.GetBound("FeeTransaction.Amount"));
+			CDRData.Data.Tables["ProjectApplication"].Rows.Find(1002)["TotalOverpayments"] = 5m;
 			d.Bind("TransTo.ApplicationNumber", "P-1002");
 			d.Bind("FeeTransaction.Amount", 20m);
 
@@ -19,10 +21,10 @@ namespace Welririx.CDR.Project.Tests
 			Assert.True(r.IsSuccess, r.Message);
 			Assert.Null(d.Top);
 			Assert.Equal(130m, Driver.App(1001).Application.TotalOverpayments);
-			Assert.Equal(20m, Driver.App(1002).Application.TotalOverpayments);
+			Assert.Equal(25m, Driver.App(1002).Application.TotalOverpayments);
 		}
 
-		/// <summary>The popup fills the target box with the chosen application's number.</summary>
+		/// <summary>The popup fills the target box with the chosen application's number and keeps its key, which the transfer takes while no number is typed.</summary>
 		[Fact]
 		public void TransfersToTheApplicationPicked()
 		{
@@ -33,7 +35,6 @@ namespace Welririx.CDR.Project.Tests
 			Driver.App(1001).GetProjectApplications(out apps);
 			d.Post("OnPopupOK", "gProjApplications", Driver.Grid(apps.Tables[0], "ApplicationNumber", new object[] { "P-1002" }, "ProjectApplication.ProjectApplicationKey=ProjectApplicationKey"));
 			Assert.Equal("P-1002", d.Shows("ebTransferTo"));
-			d.Bind("TransTo.ApplicationNumber", d.Shows("ebTransferTo"));
 
 			d.Post("OnFeeTransferOverpayment");
 
