@@ -237,7 +237,7 @@ namespace Welririx.UI.Web
 		public string CurrentUrl { get { return PopupUrl ?? ViewUrl; } }
 		/// <summary>User controls swapped into containers: page file, container ID, control path.</summary>
 		internal Dictionary<string, string> Swaps = new Dictionary<string, string>();
-		/// <summary>Visibility, removals and grid states of each page, kept between its requests.</summary>
+		/// <summary>Visibility, removals, grid states and the texts of read-only inputs of each page, kept between its requests.</summary>
 		internal Hashtable PageStates = new Hashtable();
 
 		public Context VContext { get; internal set; }
