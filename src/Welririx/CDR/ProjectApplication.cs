@@ -75,9 +75,9 @@ namespace Welririx.CDR.Project
 				{
 					return Result.NoDataFound;
 				}
-				ProjectApplicationKey = (int)row["ProjectApplicationKey"];
+				Load(row);
 			}
-			return LoadByKey();
+			return Result.Success;
 		}
 
 		private void Load(DataRow row)
