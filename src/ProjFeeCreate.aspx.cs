@@ -115,7 +115,7 @@ namespace Welririx.CDR.Project
 		public override Result GetMainBusObjPageCollection(out BusObjPageCollection BusObjColl)
 		{
 			BusObjColl = new BusObjPageCollection();
-			BusObjColl.Add(new BusObjPageItem("ProjFeeCreate.aspx", "Welririx.CDR.Project.ProjectApplication", m_Fee));
+			BusObjColl.Add(new BusObjPageItem("ProjFeeCreate.aspx", "Welririx.CDR.Fee", m_Fee));
 
 			return Result.Success;
 		}

@@ -106,7 +106,7 @@ namespace Welririx.CDR.Project
 			// Maps each page to the component it binds to; the detail page binds to the fee
 			// transaction.
 			BusObjColl.Add(new Welririx.UI.Web.BusObjPageItem("ProjFeeRefundGrid.aspx", "Welririx.CDR.Project.ProjectApplication", m_Proj));
-			BusObjColl.Add(new Welririx.UI.Web.BusObjPageItem("ProjFeeRefundDetail.aspx", "Welririx.CDR.Project.ProjectApplication", m_FeeTransaction));
+			BusObjColl.Add(new Welririx.UI.Web.BusObjPageItem("ProjFeeRefundDetail.aspx", "Welririx.CDR.FeeTransaction", m_FeeTransaction));
 			return Result.Success;
 		}
 
@@ -299,9 +299,8 @@ namespace Welririx.CDR.Project
 			Result result = Result.Success;
 			
 			result = GetSelectedFee();
-			// Only a NoDataFound result stops navigation; other failures still move to the next
-			// page.
-			if(result.Code != Result.NoDataFound.Code)
+			// A NoDataFound result or a fee that failed to load stops navigation.
+			if(result.IsSuccess && result.Code != Result.NoDataFound.Code)
 			{	
 				IFee selectedFee = (IFee)CompList.GetByID(m_Fee);
 				// Fees needing approval go through the detail page that leads to the supervisor
@@ -519,9 +518,13 @@ namespace Welririx.CDR.Project
 			IFee fee = (IFee)CompList.GetByID(m_Fee);
 			if (fee != null)
 			{		
-				// The result is ignored; on failure availRefundAmt stays at the entered amount, so
-				// no popup opens.
-				this.GetAvailRefundBalance(out availRefundAmt);
+				// A failed balance lookup says why and records no refund.
+				Result balanceResult = this.GetAvailRefundBalance(out availRefundAmt);
+				if (balanceResult.HasFailed)
+				{
+					this.OpenMessageBox(balanceResult.Message);
+					return false;
+				}
 				
 				// Only a lower available amount needs confirmation; an equal or higher one
 				// proceeds directly.
@@ -567,7 +570,7 @@ namespace Welririx.CDR.Project
 										{
 											fee.Clear();
 											fee.ApplicationFeeKey = appFeeKey;
-											fee.LoadByKey();
+											result = fee.LoadByKey();
 										}
 									}
 									else

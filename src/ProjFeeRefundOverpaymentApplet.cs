@@ -184,7 +184,7 @@ namespace Welririx.CDR.Project
 			BusObjColl.Add(new BusObjPageItem("ProjFeeRefundOverpaymentApplicant.aspx",
 				"Welririx.CDR.Project.ProjectApplication", m_Proj));
 			BusObjColl.Add(new BusObjPageItem("ProjFeeRefundOverpayment.aspx",
-				"Welririx.CDR.Project.ProjectApplication", m_FeeTransaction));
+				"Welririx.CDR.FeeTransaction", m_FeeTransaction));
 
 			return Result.Success;
 		}

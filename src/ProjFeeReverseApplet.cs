@@ -123,10 +123,10 @@ namespace Welririx.CDR.Project
         {
             BusObjColl = new BusObjPageCollection();
 
-            // Both entries bind to the project application type. Only the component ID differs,
-            // which maps each page to its component.
+            // The grid binds to the project application and the detail page to the fee
+            // transaction; the component ID maps each page to its component.
             BusObjColl.Add(new BusObjPageItem("ProjFeeReverseGrid.aspx", "Welririx.CDR.Project.ProjectApplication", m_Proj));
-            BusObjColl.Add(new BusObjPageItem("ProjFeeReverseDetail.aspx", "Welririx.CDR.Project.ProjectApplication", m_FeeTransaction));
+            BusObjColl.Add(new BusObjPageItem("ProjFeeReverseDetail.aspx", "Welririx.CDR.FeeTransaction", m_FeeTransaction));
             return Result.Success;
         }
 
@@ -210,8 +210,8 @@ namespace Welririx.CDR.Project
             }
         }
         /// <summary>
-        /// Pops the current page, then peeks at the one below it, which is left on the stack. If
-        /// only one page is on the stack, Peek throws InvalidOperationException.
+        /// Pops the current page, then the one below it, which the caller pushes again. If only
+        /// one page is on the stack, Pop throws InvalidOperationException.
         /// </summary>
         private string GetPreviousPage()
         {
@@ -221,7 +221,7 @@ namespace Welririx.CDR.Project
             if (s != null)
             {
                 s.Pop();
-                sCurrentPageUrl = (string)s.Peek();
+                sCurrentPageUrl = (string)s.Pop();
             }
 
             return sCurrentPageUrl;
@@ -250,8 +250,8 @@ namespace Welririx.CDR.Project
 
         /// <summary>
         /// The previous page is pushed back after navigating, so the stack again holds it as the
-        /// current page. For example, [Grid, Detail] becomes [Grid] after the pop and [Grid, Grid]
-        /// after the push.
+        /// current page. For example, [Grid, Detail] becomes [] after the pops and [Grid] after
+        /// the push.
         /// </summary>
         public void OnFeeReversePrevious()
         {
@@ -271,9 +271,9 @@ namespace Welririx.CDR.Project
         {
             Result res = Result.Success;
 
-            // Any result other than NoDataFound moves on, including a failed payment load.
+            // NoDataFound or a failed payment load stays on the grid.
             res = GetSelectedFeePayment();
-            if (res.Code != Result.NoDataFound.Code)
+            if (res.IsSuccess && res.Code != Result.NoDataFound.Code)
             {
                 if (CurrentUser.HasPurchasedServerLicense("CDR Billing"))
                 {
@@ -309,7 +309,7 @@ namespace Welririx.CDR.Project
                     IFeePayment payment = (IFeePayment)ServerApplication.NewComponent("Welririx.CDR.FeePayment", null, this.CurrentUser);
                     if (proj != null && transaction != null && payment != null)
                     {
-                        payment.PaymentKey = (int)GetStateValue(m_PaymentKey);
+                        payment.PaymentKey = Convert.ToInt32(GetStateValue(m_PaymentKey));
                         // Keys of 1 or less are skipped. A key of 1 is the value stored when no
                         // row was selected, so nothing is reversed and res stays Success.
                         if (payment.PaymentKey > 1)

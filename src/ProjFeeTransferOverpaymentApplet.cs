@@ -87,7 +87,7 @@ namespace Welririx.CDR.Project
         {
             BusObjColl = new BusObjPageCollection();
 
-            BusObjColl.Add(new BusObjPageItem("ProjFeeTransferOverpayment.aspx", "Welririx.CDR.Project.ProjectApplication", m_FeeTransaction));
+            BusObjColl.Add(new BusObjPageItem("ProjFeeTransferOverpayment.aspx", "Welririx.CDR.FeeTransaction", m_FeeTransaction));
             return Result.Success;
         }
 
@@ -171,8 +171,13 @@ namespace Welririx.CDR.Project
                             res = projTo.LoadByID();
                         }
 
-                        // A target number that is not found stops the transfer without an error
-                        // result.
+                        // A target number that is not found stops the transfer with an error
+                        // result, so the view stays open.
+                        if (res.IsNoDataFound)
+                        {
+                            res = Result.Failure(FeeResult.NotFound, "There is no project application with number " + projTo.ApplicationNumber);
+                        }
+
                         if (res.IsSuccess && res.Code != Result.NoDataFound.Code)
                         {
                             res = proj.TransferOverPayments(projTo, transaction);
@@ -230,9 +235,14 @@ namespace Welririx.CDR.Project
                     //
                     if (state.SelectedRows.Count > 0)
                     {
+                        bool bKeyStored = false;
                         // Get the field name and value.
                         foreach (GridState.GridRow row in state.SelectedRows)
                         {
+                            if (bKeyStored)
+                            {
+                                break;
+                            }
                             foreach (GridState.GridCell cell in row.Cells)
                             {
                                 if ((((System.Web.UI.Control)cell.Column).ID != null) && (cell.Column.Bind.CompareTo("ProjectApplication.ProjectApplicationKey")) == 0)
@@ -251,6 +261,7 @@ namespace Welririx.CDR.Project
                                     }
 
                                     proj.ProjectApplicationKey = nKey;
+                                    bKeyStored = true;
                                     break;
                                 }
                             }

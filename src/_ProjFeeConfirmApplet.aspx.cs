@@ -125,7 +125,7 @@ namespace Welririx.CDR.Project
             BusObjColl.Add(new BusObjPageItem("ProjFeeConfirmGrid.aspx", "Welririx.CDR.Project.ProjectApplication", m_Proj));
             // The detail page maps to the fee payment component, while the grid page maps to the
             // project application.
-            BusObjColl.Add(new BusObjPageItem("ProjFeeConfirmDetail.aspx", "Welririx.CDR.Project.ProjectApplication", m_FeePayment));
+            BusObjColl.Add(new BusObjPageItem("ProjFeeConfirmDetail.aspx", "Welririx.CDR.FeePayment", m_FeePayment));
             return Welririx.Core.Result.Success;
         }
 
@@ -203,9 +203,9 @@ namespace Welririx.CDR.Project
         }
 
         /// <summary>
-        /// Pops the current page and returns the one under it. With only one entry, Peek throws on
-        /// the empty stack. The caller pushes the returned page again, so the net effect is one
-        /// page back.
+        /// Pops the current page and the one under it, and returns that one. With only one entry,
+        /// Pop throws on the empty stack. The caller pushes the returned page again, so the net
+        /// effect is one page back.
         /// </summary>
         private string GetPreviousPage()
         {
@@ -216,7 +216,7 @@ namespace Welririx.CDR.Project
             if (PageNav != null)
             {
                 PageNav.Pop();
-                strPrevPage = (string)PageNav.Peek();
+                strPrevPage = (string)PageNav.Pop();
             }
 
             return strPrevPage;
@@ -345,6 +345,7 @@ namespace Welririx.CDR.Project
             
             if (objProject != null && objFeePayment != null)
             {
+                decimal dmPrevConfirmed = objFeePayment.AmountConfirmed;
 
                 isValid = CalculateAmountConfirmed();
                 // Rechecks the total after CalculateAmountConfirmed. When that method has already
@@ -357,6 +358,12 @@ namespace Welririx.CDR.Project
                     {
                         SetViewPage(PagePath + "/ProjFeeConfirmReceipt.aspx");
                         AddCurrentPage("ProjFeeConfirmReceipt.aspx");
+                    }
+                    else
+                    {
+                        // A confirmation that failed leaves the amount confirmed as it was, so a
+                        // retry does not add the amount again.
+                        objFeePayment.AmountConfirmed = dmPrevConfirmed;
                     }
                 }
                 else
@@ -386,7 +393,7 @@ namespace Welririx.CDR.Project
                 while (enumControlState.MoveNext() == true)
                 {
                     strName = enumControlState.Key.ToString();
-                    if (strName.EndsWith(sID) == true)
+                    if (sID != null && strName.EndsWith(sID) == true)
                     {
                         strDecoratedID = strName;
                         break;
@@ -504,8 +511,8 @@ namespace Welririx.CDR.Project
                 //clear the comp
                 objFeePayment.Clear();
 
-                // The unboxing cast throws if no payment key has been saved in state.
-                int nPK = (int)GetStateValue(m_PaymentKey);
+                // With no payment key saved in state, nothing is loaded.
+                int nPK = Convert.ToInt32(GetStateValue(m_PaymentKey));
                 if (nPK > 1)
                 {
                     objFeePayment.PaymentKey = nPK;
@@ -668,11 +675,11 @@ namespace Welririx.CDR.Project
 					// The dataset is expected to have the columns fee key, description, budget
 					// number and amount, in that order. A null column becomes 0, an empty string
 					// or zero.
-					objFeePayment.GetFeesPaidByPaymentKey(out dsFees);
+					lRes = objFeePayment.GetFeesPaidByPaymentKey(out dsFees);
 		            
 		            //search for the grid URI in the control values, gridName
 		            GridState gs = (GridState)GetControlValue(gridName);
-		            if (dsFees.Tables.Count > 0)
+		            if (lRes.IsSuccess && dsFees.Tables.Count > 0)
 		            {
 		            	DataTable TempTable = new DataTable();
 						SetupFeesGridData(TempTable);

@@ -128,5 +128,19 @@ namespace Welririx.CDR.Project.Tests
 			Assert.Equal("ProjFeeConfirmDetail.aspx", d.PageFile);
 			Assert.Equal(30m, Driver.Payment(52).AmountConfirmed);
 		}
+
+		/// <summary>A payment voided elsewhere fails to confirm, and the retry does not count the amount twice.</summary>
+		[Fact]
+		public void KeepsTheAmountConfirmedWhenTheConfirmationFails()
+		{
+			Driver d = ConfirmDetail(52, new EditBox { ID = "ebConfirmAmt" });
+			CDRData.Data.Tables["FeePayment"].Rows.Find(52)["PaymentStatus"] = CDRData.Voided;
+
+			Assert.False(d.Post("OnFeePaymentConfirm", "ebConfirmAmt", 30m).IsSuccess);
+			Assert.False(d.Post("OnFeePaymentConfirm", "ebConfirmAmt", 30m).IsSuccess);
+
+			Assert.DoesNotContain("Invalid Confirmed Amount", d.Shown);
+			Assert.Equal(30m, d.Top.GetBound("FeePayment.AmountConfirmed"));
+		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Welririx.CDR.Project.Tests
 		}
 
 		[Fact]
-		public void RefusesAmountsOutOfRange()
+		public void RefusesAmountsOutOfRangeAndAnUnknownTarget()
 		{
 			var d = new Driver("ProjFeeTransferOverpaymentApplet", 1001);
 			d.Bind("TransTo.ApplicationNumber", "P-1002");
@@ -52,6 +52,10 @@ namespace Welririx.CDR.Project.Tests
 				d.Post("OnFeeTransferOverpayment");
 				Assert.Contains("Invalid transfer amount", d.Shown);
 			}
+			d.Bind("TransTo.ApplicationNumber", "P-9999");
+			d.Bind("FeeTransaction.Amount", 20m);
+			Assert.False(d.Post("OnFeeTransferOverpayment").IsSuccess);
+			Assert.Contains("There is no project application with number P-9999", d.Shown);
 			Assert.NotNull(d.Top);
 			Assert.Equal(150m, Driver.App(1001).Application.TotalOverpayments);
 		}
