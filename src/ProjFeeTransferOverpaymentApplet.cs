@@ -173,14 +173,13 @@ namespace Welririx.CDR.Project
 
                         // A target number that is not found stops the transfer with an error
                         // result, so the view stays open.
-                        if (res.IsNoDataFound)
-                        {
-                            res = Result.Failure(FeeResult.NotFound, "There is no project application with number " + projTo.ApplicationNumber);
-                        }
-
                         if (res.IsSuccess && res.Code != Result.NoDataFound.Code)
                         {
                             res = proj.TransferOverPayments(projTo, transaction);
+                        }
+                        else if (res.IsNoDataFound)
+                        {
+                            res = Result.Failure(FeeResult.NotFound, "There is no project application with number " + projTo.ApplicationNumber);
                         }
 
                         if (res.IsSuccess)
