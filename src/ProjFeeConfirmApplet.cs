@@ -487,7 +487,7 @@ namespace Welririx.CDR.Project
 
             IProjectApplication objProjectApplication = (IProjectApplication)CompList.GetByID(m_Proj);
             // Payments are fetched only when the application key is greater than 1.
-            if ((objProjectApplication != null) && (((Welririx.CDR.IApplicationBase)objProjectApplication.Application).ApplicationKey > 1))
+            if ((objProjectApplication != null) && (objProjectApplication.Application.ApplicationKey > 1))
             {
                 lRes = objProjectApplication.Application.GetAwaitingFeePayments(out dsFeePaymentData, Welririx.CDR.CDRProductFamily.Project);
 

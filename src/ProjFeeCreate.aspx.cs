@@ -55,7 +55,7 @@ namespace Welririx.CDR.Project
 
 		protected string SessionPopupSource
 		{
-			get {return ((Context)VContext).InstanceId + "_SOURCE";}
+			get {return VContext.InstanceId + "_SOURCE";}
 		}
 
 		protected override Result RetrieveStateSettings()

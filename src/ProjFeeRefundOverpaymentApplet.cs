@@ -130,7 +130,7 @@ namespace Welririx.CDR.Project
 						(IFeeTransaction)ServerApplication.NewComponent("Welririx.CDR.FeeTransaction",null, base.CurrentUser);
 					if(feeTransact!=null)
 					{
-						CompList.Add((IComponent)feeTransact, m_FeeTransaction);
+						CompList.Add(feeTransact, m_FeeTransaction);
 					}					
 
 				}
@@ -141,7 +141,7 @@ namespace Welririx.CDR.Project
 						(IFee)ServerApplication.NewComponent("Welririx.CDR.Fee",null, base.CurrentUser);
 					if(fee!=null)
 					{
-						CompList.Add((IComponent)fee, m_Fee);
+						CompList.Add(fee, m_Fee);
 					}
 
 				}
@@ -152,7 +152,7 @@ namespace Welririx.CDR.Project
 						(ISupervisorApproval)ServerApplication.NewComponent("Welririx.CDR.Project.SupervisorApproval",null, base.CurrentUser);
 					if(supervisorApproval!=null)
 					{
-						CompList.Add((IComponent)supervisorApproval, m_SupervisorApproval);
+						CompList.Add(supervisorApproval, m_SupervisorApproval);
 					}
 
 				}

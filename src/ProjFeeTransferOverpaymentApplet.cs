@@ -244,7 +244,7 @@ namespace Welririx.CDR.Project
                             }
                             foreach (GridState.GridCell cell in row.Cells)
                             {
-                                if ((((System.Web.UI.Control)cell.Column).ID != null) && (cell.Column.Bind.CompareTo("ProjectApplication.ProjectApplicationKey")) == 0)
+                                if ((cell.Column.ID != null) && (cell.Column.Bind.CompareTo("ProjectApplication.ProjectApplicationKey")) == 0)
                                 {
                                     int nKey = int.Parse(cell.Value.ToString());
                                     if ( nKey <= 1)

@@ -181,7 +181,7 @@ namespace Welririx.CDR.Project
                         {
                             foreach (GridState.GridCell cell in row.Cells)
                             {
-                                if ((((System.Web.UI.Control)cell.Column).ID != null) && (cell.Column.Bind.CompareTo("FeePayment.PaymentKey")) == 0)
+                                if ((cell.Column.ID != null) && (cell.Column.Bind.CompareTo("FeePayment.PaymentKey")) == 0)
                                 {
                                     nPaymentKey = int.Parse(cell.Value.ToString());
                                 }
