@@ -136,7 +136,7 @@ namespace Welririx.CDR.Project
 					{
 						gState = oGrid.State;
 					}
-					if (gState != null && gState != null)
+					if (gState != null)
 					{
 						GridColumn column = null;
 						foreach (GridColumn currentColumn in gState.Columns)
