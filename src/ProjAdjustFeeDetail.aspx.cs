@@ -67,10 +67,10 @@ namespace Welririx.CDR.Project
 		private void InitializeComponent()
 		{
             //#'#
-			string sErrMsg = "";
+			string sTitle = "";
 
-			Strings.LoadStringFromResourceFile(ref sErrMsg, "EditFeeTitle", "Welririx.CDR");
-			this.HeaderTitle = sErrMsg;
+			Strings.LoadStringFromResourceFile(ref sTitle, "EditFeeTitle", "Welririx.CDR");
+			this.HeaderTitle = sTitle;
 			//#$#
 			this.Load += new EventHandler(Page_Load);
 		}

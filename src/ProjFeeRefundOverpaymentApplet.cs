@@ -580,14 +580,14 @@ namespace Welririx.CDR.Project
 									sPassword = (string)GetControlValue("ebPassword");
 									accUser.UserName = supervisorApproval.Supervisor.UserName;
 									accUser.Load();
-									bool res=false;
-									// ComparePassword reports the match through res. If the call
+									bool bPasswordCorrect=false;
+									// ComparePassword reports the match through bPasswordCorrect. If the call
 									// itself fails, no message is set and the failed result is
 									// returned.
-									result +=accUser.ComparePassword(sPassword,ref res);
+									result +=accUser.ComparePassword(sPassword,ref bPasswordCorrect);
 									if(result.IsSuccess)
 									{
-										if(!res)
+										if(!bPasswordCorrect)
 										{
 											SetValidationMessage("ebPassword", "Invalid Password");
 											bContinueProcess=false;

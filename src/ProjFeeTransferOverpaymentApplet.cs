@@ -220,7 +220,7 @@ namespace Welririx.CDR.Project
             {
                 // The session entry is removed once it has been read, so a later popup cannot
                 // reuse it.
-                string SOURCE = (string)VContext.Session[SessionPopupSource];
+                string sourceID = (string)VContext.Session[SessionPopupSource];
                 VContext.Session.Remove(SessionPopupSource);
                 //
                 // Get the returning GridState
@@ -268,7 +268,7 @@ namespace Welririx.CDR.Project
                     }
 
                     // Set caller's control with the returning value.
-                    return SetControlValue(SOURCE, Converter.CastToString(state.SelectedKey));
+                    return SetControlValue(sourceID, Converter.CastToString(state.SelectedKey));
 
                 }
             }
