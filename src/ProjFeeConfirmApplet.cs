@@ -48,8 +48,7 @@ namespace Welririx.CDR.Project
         //#'#
         protected override Result RetrieveStateSettings()
         {
-            Result lRes = base.RetrieveStateSettings();
-            return lRes;
+            return base.RetrieveStateSettings();
         }
         protected override void SaveStateSettings(bool final)
         {
@@ -257,16 +256,12 @@ namespace Welririx.CDR.Project
 
         public void OnFeeConfirmPrevious()
         {
-            string strPrevPage = "";
-            string strPagePath = "";
-
             //Get the prev page from the stack
-            strPrevPage = GetPreviousPage();
+            string strPrevPage = GetPreviousPage();
 
             if (strPrevPage.Length > 0)
             {
-                strPagePath = PagePath + "/" + strPrevPage;
-                SetViewPage(strPagePath);
+                SetViewPage(PagePath + "/" + strPrevPage);
                 AddCurrentPage(strPrevPage);
             }
         }
@@ -545,16 +540,14 @@ namespace Welririx.CDR.Project
                             }
 
                             //set the confirm amount
-                            decimal dmAmt = new Decimal(0.0); 
                             // The confirm box is pre-filled with the remaining balance. For
                             // example, a payment of 100 with 30 already confirmed shows 70. When
                             // the balance is zero, no control ID is saved.
-                            dmAmt = objFeePayment.PaymentAmount - objFeePayment.AmountConfirmed;
+                            decimal dmAmt = objFeePayment.PaymentAmount - objFeePayment.AmountConfirmed;
 
                             if (dmAmt != new Decimal(0.0))
                             {
-                                string sName = "ebConfirmAmt";
-                                Welririx.UI.Web.Controls.EditBox objCmpAmt = (Welririx.UI.Web.Controls.EditBox)base.FindControl(sName);
+                                Welririx.UI.Web.Controls.EditBox objCmpAmt = (Welririx.UI.Web.Controls.EditBox)base.FindControl("ebConfirmAmt");
                                 if (objCmpAmt != null)
                                 {
                                     objCmpAmt.Text = dmAmt.ToString();

@@ -60,9 +60,7 @@ namespace Welririx.CDR.Project
 
 		protected override Result RetrieveStateSettings()
 		{
-			Result r = base.RetrieveStateSettings();
-
-			return r;
+			return base.RetrieveStateSettings();
 		}
 
 		protected override void SaveStateSettings(bool final)
@@ -608,8 +606,7 @@ namespace Welririx.CDR.Project
 				
 				if (grdState != null)
 				{
-					string sSelect = "";
-					sSelect			= grdState.SelectedKey.ToString();
+					string sSelect = grdState.SelectedKey.ToString();
 					
 					if (sSelect != null)
 					{

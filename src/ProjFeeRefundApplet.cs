@@ -37,8 +37,7 @@ namespace Welririx.CDR.Project
 		}
 
 		protected override Result RetrieveStateSettings(){
-			Result er = base.RetrieveStateSettings();
-			return er;
+			return base.RetrieveStateSettings();
 		}
 
 		protected override void SaveStateSettings(bool final){
@@ -144,16 +143,14 @@ namespace Welririx.CDR.Project
 				}
 				else if (currentPage.CompareTo("ProjFeeRefundConfirmMessage.aspx") == 0)
 				{
-					decimal availRefundAmt = 0.0M;
 					// Reads the amount saved by GetAvailRefundBalance; this page is only pushed
 					// after that value is stored, which the unboxing cast relies on.
-					availRefundAmt = (decimal)GetStateValue("AvailRefundAmt");
+					decimal availRefundAmt = (decimal)GetStateValue("AvailRefundAmt");
 
 					TextButton tbFeeRefundConfirm = (TextButton)FindControl("tbFeeRefundConfirm");
 					if (tbFeeRefundConfirm != null)
 					{
-						string ttext = "Discount fee(s) have been applied to this fee.  $" + availRefundAmt + " can be refunded.\n  Continue?";
-						tbFeeRefundConfirm.Text = ttext;
+						tbFeeRefundConfirm.Text = "Discount fee(s) have been applied to this fee.  $" + availRefundAmt + " can be refunded.\n  Continue?";
 						tbFeeRefundConfirm.Font.Underline = false;
 					}
 				}
@@ -283,14 +280,10 @@ namespace Welririx.CDR.Project
 
 		public void OnFeeRefundPrevious()
 		{
-			string prevPage = "";
-			string prevUrl = "";
-			
-			prevPage = GetPreviousPage();
+			string prevPage = GetPreviousPage();
 			if(prevPage.Length > 0)
 			{	
-				prevUrl = this.PagePath	+  "/" + prevPage;
-				this.SetViewPage(prevUrl);
+				this.SetViewPage(this.PagePath + "/" + prevPage);
 			}
 		}
 		
@@ -404,8 +397,7 @@ namespace Welririx.CDR.Project
 									CurrentUser);
 								if (user != null) 
 								{
-									string pasStr = "";									
-									pasStr = (string) GetControlValue("ebPassword");
+									string pasStr = (string) GetControlValue("ebPassword");
 									user.UserName = supervisor.Supervisor.UserName;
 									user.Load();
 
@@ -493,14 +485,14 @@ namespace Welririx.CDR.Project
 			{
 				// Index 1 of keys carries the fee key and index 1 of balances is read back below;
 				// GetAllBalances fills the 15-slot array.
-				keys.SetValue(fee.ApplicationFeeKey, 1);
+				keys[1] = fee.ApplicationFeeKey;
 				
 				result = fee.Application.GetAllBalances(balances, Welririx.CDR.APFeeBalanceFlags.DesignateToLineFee | Welririx.CDR.APFeeBalanceFlags.ExpenseDCCheckActiveApp, keys, Welririx.CDR.CDRProductFamily.Project);
 				if (result.IsSuccess)
 				{
 					if (balances != null)
 					{
-						dmDlgExpenseAdj = (decimal)balances.GetValue(1);
+						dmDlgExpenseAdj = balances[1];
 						AvailRefundBal = fee.TotalAmount +  dmDlgExpenseAdj;
 						this.SaveStateValue("AvailRefundAmt", AvailRefundBal);
 					}

@@ -57,8 +57,7 @@ namespace Welririx.CDR.Project
 		/// <returns>Result.Success on successful completion</returns>
 		protected override Result RetrieveStateSettings()
 		{
-			Result res = base.RetrieveStateSettings();
-			return res;
+			return base.RetrieveStateSettings();
 		}
 
 		/// <summary>
@@ -474,14 +473,10 @@ namespace Welririx.CDR.Project
 
 		public void OnFeeRefundPrevious()
 		{
-			string prevPageName = "";
-			string pgPath = "";
-
-			prevPageName = GetPreviousPage();
+			string prevPageName = GetPreviousPage();
 			if(prevPageName.Length>0)
 			{
-				pgPath = PagePath + "/" + prevPageName;
-				SetViewPage(pgPath);
+				SetViewPage(PagePath + "/" + prevPageName);
 			}
 		}
 
@@ -576,8 +571,7 @@ namespace Welririx.CDR.Project
 									(IAccessUser)ServerApplication.NewComponent("Welririx.Core.AccessControl.AccessUser", null, base.CurrentUser);
 								if(accUser != null)
 								{
-									string sPassword = "";
-									sPassword = (string)GetControlValue("ebPassword");
+									string sPassword = (string)GetControlValue("ebPassword");
 									accUser.UserName = supervisorApproval.Supervisor.UserName;
 									accUser.Load();
 									bool bPasswordCorrect=false;

@@ -39,8 +39,7 @@ namespace Welririx.CDR.Project
         /// </summary>
         protected override Result RetrieveStateSettings()
         {
-            Result res = base.RetrieveStateSettings();
-            return res;
+            return base.RetrieveStateSettings();
         }
         protected override void SaveStateSettings(bool final)
         {
@@ -255,14 +254,10 @@ namespace Welririx.CDR.Project
         /// </summary>
         public void OnFeeReversePrevious()
         {
-            string sPageUrl = "";
-            string sPath = "";
-
-            sPageUrl = GetPreviousPage();
+            string sPageUrl = GetPreviousPage();
             if (sPageUrl.Length > 0)
             {
-                sPath = PagePath + "/" + sPageUrl;
-                SetViewPage(sPath);
+                SetViewPage(PagePath + "/" + sPageUrl);
                 AddCurrentPage(sPageUrl);
             }
         }

@@ -201,9 +201,8 @@ namespace Welririx.CDR.Project
         {
             Result res = Result.Success;
 
-            object[] @param = { true };
             VContext.Session[SessionPopupSource] = VContext.SourceID;
-            res = CallChildApplet("Welririx.CDR.Project.ProjApplicationsPopupApplet", new EventDelegate(PopupClosed), @param);
+            res = CallChildApplet("Welririx.CDR.Project.ProjApplicationsPopupApplet", new EventDelegate(PopupClosed), true);
 
             return res;
         }

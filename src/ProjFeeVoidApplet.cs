@@ -28,8 +28,7 @@ namespace Welririx.CDR.Project
         #region Overrides
         protected override Result RetrieveStateSettings()
         {
-            Result res = base.RetrieveStateSettings();
-            return res;
+            return base.RetrieveStateSettings();
         }
         protected override void SaveStateSettings(bool final)
         {

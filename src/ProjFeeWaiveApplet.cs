@@ -48,9 +48,7 @@ namespace Welririx.CDR.Project
 		/// </summary>
 		protected override Result RetrieveStateSettings()
 		{
-			Result result = base.RetrieveStateSettings();
-
-			return result;
+			return base.RetrieveStateSettings();
 		}
 
 
@@ -211,8 +209,7 @@ namespace Welririx.CDR.Project
 			ArrayList SelectedFeesList = new ArrayList();
 			this.GetSelectedFees(SelectedFeesList);
 
-			string strField = "ebTotalSelectedFees";
-			SetControlValue(strField, m_TotalSelectedFees);
+			SetControlValue("ebTotalSelectedFees", m_TotalSelectedFees);
 
 			if(CurrentUser.HasPurchasedServerLicense("CDR Billing"))
 			{
@@ -286,9 +283,7 @@ namespace Welririx.CDR.Project
 						{
 							if (result.Code == Result.NoDataFound.Code)
 							{
-								string errorString = string.Empty;
-								errorString = ServerApplication.Strings.LoadLocalString("NoSelectedFees", this);
-								OpenMessageBox(errorString);
+								OpenMessageBox(ServerApplication.Strings.LoadLocalString("NoSelectedFees", this));
 							}
 						}
 					}
@@ -384,9 +379,7 @@ namespace Welririx.CDR.Project
 									}
 									else if(gCell.Column.Bind.CompareTo("Fee.TotalAmount") == 0)
 									{
-										decimal Amount = 0.0M;
-                    Amount = decimal.Parse(gCell.Value.ToString());
-										m_TotalSelectedFees += Amount;
+										m_TotalSelectedFees += decimal.Parse(gCell.Value.ToString());
 									}
 								}
 							}
