@@ -461,7 +461,7 @@ namespace Welririx.CDR.Project
                     {
                         objGridState.AddData(TempTable);
                     }
-                    else if (objGridState == null)
+                    else
                     {
                         Welririx.UI.Web.Controls.Grid objGrid = (Welririx.UI.Web.Controls.Grid)FindControl(strGridName);
                         if (objGrid != null)
@@ -716,7 +716,7 @@ namespace Welririx.CDR.Project
 							// control, so both paths load the data the same way.
 							gs.AddData(TempTable, false);
 						}
-						else if (gs == null)
+						else
 						{
 							Welririx.UI.Web.Controls.Grid objGrid = (Welririx.UI.Web.Controls.Grid)base.FindControl(gridName);
 							if (objGrid != null)

@@ -396,7 +396,7 @@ namespace Welririx.CDR.Project
                     {
                         _gs.AddData(dt);
                     }
-                    else if (_gs == null)
+                    else
                     {
                         Grid g = (Grid)FindControl(gridID);
                         if (g != null)
