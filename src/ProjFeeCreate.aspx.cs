@@ -35,7 +35,6 @@ namespace Welririx.CDR.Project
 	{
 		private const string m_Proj = "ProjectApplication";
 		private const string m_Fee = "Fee";
-		private const string m_FeeTrans = "FeeTransaction";
 
 
 		public ProjFeeCreateApplet()
@@ -420,7 +419,6 @@ namespace Welririx.CDR.Project
 				IProjectApplication projApp = (IProjectApplication)CompList.GetByID(m_Proj);
             	IFee fee					= (IFee)CompList.GetByID(m_Fee);
 
-				string feeGroup = (string)GetControlValue("ebFeeGroup");
 				string feeCode	= (string)GetControlValue("ebFeeCode");
 
 				if (projApp != null && fee != null && !bError)

@@ -611,7 +611,6 @@ namespace Welririx.CDR.Project
 
 			IProjectApplication proj = (IProjectApplication)CompList.GetByID(m_Proj);
 			IFeeTransaction feeTrans = (IFeeTransaction)CompList.GetByID(m_FeeTransaction);
-			IFee fee = (IFee)CompList.GetByID(m_Fee);
 			IApplicant respAccountHolder =
 				(IApplicant)ServerApplication.NewComponent("Welririx.CDR.Project.Applicant",null, base.CurrentUser);
 			IRefundTransaction refund =
