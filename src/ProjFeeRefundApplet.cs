@@ -477,7 +477,6 @@ namespace Welririx.CDR.Project
 			IFee fee = (IFee)CompList.GetByID(m_Fee);
 
 			AvailRefundBal = fee.TotalAmount;
-			decimal dmDlgExpenseAdj = 0.0M;
 			decimal [] balances = new decimal[15];
 			int[] keys = new int[15];
 			
@@ -492,8 +491,7 @@ namespace Welririx.CDR.Project
 				{
 					if (balances != null)
 					{
-						dmDlgExpenseAdj = balances[1];
-						AvailRefundBal = fee.TotalAmount +  dmDlgExpenseAdj;
+						AvailRefundBal = fee.TotalAmount + balances[1];
 						this.SaveStateValue("AvailRefundAmt", AvailRefundBal);
 					}
 				}
